@@ -1,0 +1,7 @@
+// 平台类型
+
+public enum PlatformType
+{
+    IOS,
+    ANDROID,
+}

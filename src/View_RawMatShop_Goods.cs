@@ -1,0 +1,203 @@
+using GaltaZa;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+/// <summary>
+/// Raw-material shop: one tab per ingredient category, a pooled grid of item slots, and a buy panel
+/// for the selected item.
+/// </summary>
+public class View_RawMatShop_Goods : Base_View_PanelCover
+{
+    [SerializeField]
+    private SimpleButton _bg_Btn;
+    [Header("Action")]
+    [SerializeField]
+    private CustomButton _sweetTag_Btn;
+    [SerializeField]
+    private CustomButton _dairyTag_Btn;
+    [SerializeField]
+    private CustomButton _colloidTag_Btn;
+    [Header("UI")]
+    [SerializeField]
+    private RectTransform _uiElemListRoot;
+    [SerializeField]
+    private BuyGoodsUIPanel _buyGoods_Panel;
+    [Header("Tip")]
+    [SerializeField]
+    private GameObject oj;
+    [Header("Prefab")]
+    [SerializeField]
+    private BuyGoodsUIItem _uiItemPre;
+
+
+    private List<BuyGoodsUIItem> _uiItemList;
+    private UnityAction _resetCurState;
+    /// <summary>
+    /// Per-category lists cached for the life of this view; they are never cleared, so materials
+    /// unlocked later will not appear in a category that was already shown.
+    /// </summary>
+    private Dictionary<CandyMaterialsType, List<RawMaterialsData>> _rawMatListDic;
+
+
+    protected override void Awake()
+    {
+        base.Awake();
+
+        _bg_Btn.onClick.AddListener(delegate ()
+        {
+            Close();
+        });
+
+        {
+            _rawMatListDic = new Dictionary<CandyMaterialsType, List<RawMaterialsData>>();
+
+            _sweetTag_Btn.AddListener(delegate ()
+            {
+                // _resetCurState is first set by Open, so these tab clicks assume the view has
+                // been opened before any tab is pressed.
+                _resetCurState.Invoke();
+                SetState(_sweetTag_Btn, CandyMaterialsType.Sweet);
+            });
+            _dairyTag_Btn.AddListener(delegate ()
+            {
+                _resetCurState.Invoke();
+                SetState(_dairyTag_Btn, CandyMaterialsType.Dairy);
+            });
+            _colloidTag_Btn.AddListener(delegate ()
+            {
+                _resetCurState.Invoke();
+                SetState(_colloidTag_Btn, CandyMaterialsType.Colloid);
+            });
+
+            _uiItemList = new List<BuyGoodsUIItem>();
+        }
+    }
+
+    public override void Open()
+    {
+        base.Open();
+
+        SetState(_sweetTag_Btn, CandyMaterialsType.Sweet);
+    }
+
+    public override void Close()
+    {
+        // Clearing the reset action here keeps a stale tab from being switched off when the view
+        // is reopened.
+        if (_resetCurState != null) { _resetCurState.Invoke(); _resetCurState = null; }
+
+        CommonSingleton<ShopGoodsController>.GetInstance().ResetCurItem();
+
+        base.Close();
+    }
+
+    /// <summary>
+    /// Highlights the tab, remembers how to unhighlight it, then refills the shared slot pool with
+    /// that category's items and selects the first slot.
+    /// </summary>
+    public void SetState(CustomButton btn, CandyMaterialsType type)
+    {
+        btn.SetEnable(true);
+        _resetCurState = delegate ()
+        {
+            btn.SetEnable(false);
+        };
+
+        // Zeroing both offsets snaps the list back to the top-left of its parent when the tab
+        // changes.
+        _uiElemListRoot.offsetMax = Vector2.zero;
+        _uiElemListRoot.offsetMin = Vector2.zero;
+        {
+            foreach (var bg in _uiItemList)
+            {
+                // Every slot is reset first, so slots beyond the new category's count stay
+                // cleared.
+                bg.ResetElement();
+            }
+
+            List<RawMaterialsData> batchList;
+            if (_rawMatListDic.ContainsKey(type))
+            {
+                batchList = _rawMatListDic[type];
+            }
+            else
+            {
+                batchList = CommonSingleton<GoodsFilterFactory>.GetInstance().GetMatsList(type, MaterialsStatus.Unlock);
+                batchList.Sort(delegate (RawMaterialsData x, RawMaterialsData y)
+                {
+                    // Ascending by sell price, cheapest first; e.g. prices 30, 10, 20 end up as
+                    // 10, 20, 30.
+                    return x.SellPrice - y.SellPrice;
+                });
+                _rawMatListDic.Add(type, batchList);
+
+                // The pool only ever grows, e.g. 4 slots and 7 items adds 3 more; it is never
+                // shrunk.
+                if (batchList.Count > _uiItemList.Count)
+                {
+
+                    int num = batchList.Count - _uiItemList.Count;
+                    for (int i = 0; i < num; i++)
+                    {
+                        var elem = Instantiate(_uiItemPre, _uiElemListRoot);
+                        _uiItemList.Add(elem);
+                    }
+                }
+            }
+
+            // 填充
+            for (int i = 0; i < batchList.Count; i++)
+            {
+                var data = batchList[i];
+                var elem = _uiItemList[i];
+
+                Sprite icon = data.Icon;
+                elem.InitElement(icon, delegate ()
+                {
+                    OnGoodsClick(data);
+                });
+            }
+
+            // This checks the pool size, not the category size, so when the category is empty the
+            // first slot is still clicked.
+            if (_uiItemList.Count > 0)
+            {
+                _uiItemList[0].InvokeClick();
+            }
+        }
+    }
+
+    private void OnGoodsClick(RawMaterialsData data)
+    {
+        _buyGoods_Panel.InitPanel(data.Name, data.Icon, data.SellPrice, delegate
+        {
+            int num = _buyGoods_Panel.GetGoodsQuantity();
+
+            BuyGoods(data.Name, num, data.SellPrice);
+            // Re-initialising the panel with the same item refreshes it after a purchase.
+            OnGoodsClick(data);
+        });
+    }
+
+
+    private void BuyGoods(string name, int num, int price)
+    {
+        // With price 15 and quantity 4 the cost is 60; goods are added only when ReduceMoney
+        // reports the money was taken.
+        int cost = num * price;
+        if (CommonSingleton<PlayerFactory>.GetInstance().ReduceMoney(cost))
+        {
+            Debug.Log("Price: " + num * price);
+
+            CommonSingleton<WarehouseFactory>.GetInstance().AddGoods(name, num);
+        }
+        else
+        {
+            Debug.Log("Not buy, no money.");
+        }
+
+    }
+
+}

@@ -80,4 +80,5 @@ public enum SuitStatus
 {
     Lock,       //锁住           
     Unlock,     //解锁
+    Ownership, Commodity = Lock,
 }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using GaltaZa.MOEUtility;
 using Time = GaltaZa.MOEUtility.Time;
  /// <summary>
  /// One row in the running-production list: shows a countdown, then swaps the cancel button for a

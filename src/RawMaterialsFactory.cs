@@ -2,11 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using GaltaZa;
 
-/// <summary>
-/// Predicate over a stock count, used to filter warehouse goods, e.g. a count greater than zero.
-/// </summary>
-public delegate bool QuantityMatch(int quantity);
-
 //原料配置类，所有原料数据的管理者，添加了反序列化管理
 public class RawMaterialsFactory : CommonSingleton<RawMaterialsFactory>, IDeserialize
 {

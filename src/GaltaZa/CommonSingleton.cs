@@ -1,6 +1,4 @@
 using System;
-using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace GaltaZa
 {
@@ -16,16 +14,7 @@ namespace GaltaZa
         {
             if (_instance == null)
             {
-                try
-                {
-                    _instance = (T)Activator.CreateInstance(typeof(T), true);
-                }
-                catch (TargetInvocationException e)
-                {
-                    // A throwing constructor is reported as itself, not wrapped by reflection;
-                    // the next request tries again.
-                    ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                }
+                _instance = (T)Activator.CreateInstance(typeof(T), true);
             }
             return _instance;
         }

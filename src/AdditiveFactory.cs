@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Loads the additive table and keeps one dictionary per material type: fruit, nut and chemical.
 /// </summary>
-public class AdditiveFactory : CommonSingleton<AdditiveFactory>, IDeserialize
+public class AdditiveFactory : CommonSingleton<AdditiveFactory>, IDeserialize, IDataUpdate
 {
     public const string FACTORY_NAME = "AdditiveData";
 
@@ -38,6 +38,11 @@ public class AdditiveFactory : CommonSingleton<AdditiveFactory>, IDeserialize
         _allMatsDic.Add(CandyMaterialsType.Fruits, new Dictionary<string, AdditiveData>());
         _allMatsDic.Add(CandyMaterialsType.Nut, new Dictionary<string, AdditiveData>());
         _allMatsDic.Add(CandyMaterialsType.Chemical, new Dictionary<string, AdditiveData>());
+    }
+
+    public void UpdateData(DataStatus status, IFileData updataData = null, IFileData persistentData = null)
+    {
+        DeserializeData(status, CSVTable.Merge(updataData as CSVTable, persistentData as CSVTable));
     }
 
     public void DeserializeData(DataStatus status, IFileData data = null)

@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Loads the candy table keyed by row ID; that ID is also used as the sprite name in the bundle.
 /// </summary>
-public class CandyFactory : CommonSingleton<CandyFactory>,IDeserialize
+public class CandyFactory : CommonSingleton<CandyFactory>,IDeserialize, IDataUpdate
 {
     public const string FACTORY_NAME = "CandyData";
 
@@ -30,6 +30,11 @@ public class CandyFactory : CommonSingleton<CandyFactory>,IDeserialize
     private CandyFactory()
     {
         _candyDic = new Dictionary<string, CandyData>();
+    }
+
+    public void UpdateData(DataStatus status, IFileData updataData = null, IFileData persistentData = null)
+    {
+        DeserializeData(status, CSVTable.Merge(updataData as CSVTable, persistentData as CSVTable));
     }
 
     public void DeserializeData(DataStatus status, IFileData data = null)

@@ -35,7 +35,7 @@ public struct CandyCombin
 /// <summary>
 /// Loads formulas keyed by candy name, not by row ID, so two rows for the same candy throw on Add.
 /// </summary>
-public class FormulaFactory : CommonSingleton<FormulaFactory>, IDeserialize
+public class FormulaFactory : CommonSingleton<FormulaFactory>, IDeserialize, IDataUpdate
 {
     public const string FACTORY_NAME = "FormulaData";
 
@@ -67,6 +67,11 @@ public class FormulaFactory : CommonSingleton<FormulaFactory>, IDeserialize
     {
         _allCandyFormDic = new Dictionary<string, FormulaData>();
 
+    }
+
+    public void UpdateData(DataStatus status, IFileData updataData = null, IFileData persistentData = null)
+    {
+        DeserializeData(status, CSVTable.Merge(updataData as CSVTable, persistentData as CSVTable));
     }
 
     public void DeserializeData(DataStatus status, IFileData data = null)

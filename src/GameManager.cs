@@ -204,12 +204,13 @@ public class GameManager : ModuleSingleton<GameManager>
     {
         Debug.Log(tableName + " load status: " + status);
 
-        // Factories that do not implement IDataUpdate are skipped, so their data is left as is on
-        // a version update.
+        // Each registered factory merges the two tables (CSVTable.Merge); the merged table is saved
+        // so the next normal launch loads it.
         IDataUpdate dataFactory = this._factoryDic[tableName] as IDataUpdate;
         if (dataFactory != null)
         {
             dataFactory.UpdateData(status, updateTable, persistentTable);
+            this.Save(tableName);
         }
     }
 

@@ -6,7 +6,7 @@ using UnityEngine;
 /// 物品的解锁筛选工厂
 /// </summary>
 public class GoodsFilterFactory : CommonSingleton<GoodsFilterFactory>
-                                , IDeserialize, ISerializable
+                                , IDeserialize, IDataUpdate, ISerializable
 {
     /// <summary>
     /// Name under which the table is saved; it is also the key passed to the save callback after
@@ -153,6 +153,11 @@ public class GoodsFilterFactory : CommonSingleton<GoodsFilterFactory>
         
         Debug.Log(csv.GetContent());
         return csv;
+    }
+
+    public void UpdateData(DataStatus status, IFileData updataData = null, IFileData persistentData = null)
+    {
+        DeserializeData(status, CSVTable.Merge(updataData as CSVTable, persistentData as CSVTable));
     }
 
     /// <summary>

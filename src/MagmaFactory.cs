@@ -34,7 +34,7 @@ public struct MagmaCombin
 /// 糖浆工厂
 /// </summary>
 public class MagmaFactory : CommonSingleton<MagmaFactory>
-                          , IDeserialize
+                          , IDeserialize, IDataUpdate
 {
     public const string FACTORY_NAME = "MagmaData";
 
@@ -59,6 +59,11 @@ public class MagmaFactory : CommonSingleton<MagmaFactory>
     private MagmaFactory()
     {
         _allMagmaDic = new Dictionary<string, MagmaData>();
+    }
+
+    public void UpdateData(DataStatus status, IFileData updataData = null, IFileData persistentData = null)
+    {
+        DeserializeData(status, CSVTable.Merge(updataData as CSVTable, persistentData as CSVTable));
     }
 
     /// <summary>

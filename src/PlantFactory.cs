@@ -4,7 +4,7 @@ using GaltaZa;
 using GarleVex;
 
 public class PlantFactory : CommonSingleton<PlantFactory>
-                            , IDeserialize
+                            , IDeserialize, IDataUpdate
 {
     //磁盘存放的工厂名称
     public const string FACTORY_NAME = "PlantData";
@@ -26,6 +26,11 @@ public class PlantFactory : CommonSingleton<PlantFactory>
     private PlantFactory()
     {
         _plantDic = new Dictionary<int, PlantData>();
+    }
+
+    public void UpdateData(DataStatus status, IFileData updataData = null, IFileData persistentData = null)
+    {
+        DeserializeData(status, CSVTable.Merge(updataData as CSVTable, persistentData as CSVTable));
     }
 
     /// <summary>

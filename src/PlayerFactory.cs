@@ -7,7 +7,7 @@ using UnityEngine;
 /// 玩家数据工厂
 /// </summary>
 public class PlayerFactory : CommonSingleton<PlayerFactory>,
-    IDeserialize, ISerializable
+    IDeserialize, IDataUpdate, ISerializable
 {
     /// <summary>
     /// The arguments are money, diamond, level, notes, coin count, red-packet count and offline
@@ -123,6 +123,11 @@ public class PlayerFactory : CommonSingleton<PlayerFactory>,
         csv[csvObject.ID] = csvObject;
         Debug.Log(csv.GetContent());
         return csv;
+    }
+
+    public void UpdateData(DataStatus status, IFileData updataData = null, IFileData persistentData = null)
+    {
+        DeserializeData(status, CSVTable.Merge(updataData as CSVTable, persistentData as CSVTable));
     }
 
     public void DeserializeData(DataStatus status, IFileData data = null)

@@ -3,7 +3,7 @@ using UnityEngine;
 using GaltaZa;
 
 //原料配置类，所有原料数据的管理者，添加了反序列化管理
-public class RawMaterialsFactory : CommonSingleton<RawMaterialsFactory>, IDeserialize
+public class RawMaterialsFactory : CommonSingleton<RawMaterialsFactory>, IDeserialize, IDataUpdate
 {
     public const string FACTORY_NAME = "RawMaterialsData";
     private const string ASSESTBUNDLE_PATH = "rawmaterials.moea/";
@@ -28,6 +28,11 @@ public class RawMaterialsFactory : CommonSingleton<RawMaterialsFactory>, IDeseri
         _allMatsDic.Add(CandyMaterialsType.Sweet, new Dictionary<string, RawMaterialsData>());
         _allMatsDic.Add(CandyMaterialsType.Dairy, new Dictionary<string, RawMaterialsData>());
         _allMatsDic.Add(CandyMaterialsType.Colloid, new Dictionary<string, RawMaterialsData>());
+    }
+
+    public void UpdateData(DataStatus status, IFileData updataData = null, IFileData persistentData = null)
+    {
+        DeserializeData(status, CSVTable.Merge(updataData as CSVTable, persistentData as CSVTable));
     }
 
     /// <summary>

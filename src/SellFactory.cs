@@ -40,7 +40,7 @@ public class SellData
 /// Candies put up for sale, each selling one unit every SellSpeed seconds between StartTime and
 /// OverTime.
 /// </summary>
-public class SellFactory : CommonSingleton<SellFactory>, IDeserialize, ISerializable
+public class SellFactory : CommonSingleton<SellFactory>, IDeserialize, IDataUpdate, ISerializable
 {
     public const string FACTORY_NAME = "SellData";
     private const string NUMBER = "Number";
@@ -85,6 +85,11 @@ public class SellFactory : CommonSingleton<SellFactory>, IDeserialize, ISerializ
 
         Debug.Log(table.GetContent());
         return table;
+    }
+
+    public void UpdateData(DataStatus status, IFileData updataData = null, IFileData persistentData = null)
+    {
+        DeserializeData(status, CSVTable.Merge(updataData as CSVTable, persistentData as CSVTable));
     }
 
     public void DeserializeData(DataStatus status, IFileData data = null)

@@ -3,7 +3,7 @@ using GaltaZa;
 using UnityEngine;
 
 //服装系统配置加载类
-public class SuitFactory : CommonSingleton<SuitFactory>, IDeserialize
+public class SuitFactory : CommonSingleton<SuitFactory>, IDeserialize, IDataUpdate
 {
     public const string FACTORY_NAME = "SuitData";
     private const string ASSETBUNDLE_PATH = "suit.moea/";
@@ -25,6 +25,11 @@ public class SuitFactory : CommonSingleton<SuitFactory>, IDeserialize
     private SuitFactory()
     {
         _suitDic = new Dictionary<string, SuitData>();
+    }
+
+    public void UpdateData(DataStatus status, IFileData updataData = null, IFileData persistentData = null)
+    {
+        DeserializeData(status, CSVTable.Merge(updataData as CSVTable, persistentData as CSVTable));
     }
 
     public void DeserializeData(DataStatus status, IFileData data = null)

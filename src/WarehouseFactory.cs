@@ -6,7 +6,7 @@ using System;
 /// <summary>
 /// 仓库类，管理了玩家仓库中的货物和库存数量
 /// </summary>
-public class WarehouseFactory : CommonSingleton<WarehouseFactory>, IDeserialize, ISerializable
+public class WarehouseFactory : CommonSingleton<WarehouseFactory>, IDeserialize, IDataUpdate, ISerializable
 {
     public const string FACTORY_NAME = "WarehouseData";
     private const string NAME = "Name";
@@ -42,6 +42,11 @@ public class WarehouseFactory : CommonSingleton<WarehouseFactory>, IDeserialize,
         }
         Debug.Log(table.GetContent());
         return table;
+    }
+
+    public void UpdateData(DataStatus status, IFileData updataData = null, IFileData persistentData = null)
+    {
+        DeserializeData(status, CSVTable.Merge(updataData as CSVTable, persistentData as CSVTable));
     }
 
     public void DeserializeData(DataStatus status, IFileData data = null)

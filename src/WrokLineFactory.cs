@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// 在制品生成器：加工，研发，升级
 /// </summary>
-public class WrokLineFactory : GaltaZa.CommonSingleton<WrokLineFactory>, GaltaZa.IDeserialize, GaltaZa.ISerializable
+public class WrokLineFactory : GaltaZa.CommonSingleton<WrokLineFactory>, GaltaZa.IDeserialize, GaltaZa.IDataUpdate, GaltaZa.ISerializable
 {
     #region fields and const order
     /// <summary>
@@ -160,6 +160,11 @@ public class WrokLineFactory : GaltaZa.CommonSingleton<WrokLineFactory>, GaltaZa
         }
         return "";
     }
+    public void UpdateData(GaltaZa.DataStatus status, GaltaZa.IFileData updataData = null, GaltaZa.IFileData persistentData = null)
+    {
+        DeserializeData(status, GaltaZa.CSVTable.Merge(updataData as GaltaZa.CSVTable, persistentData as GaltaZa.CSVTable));
+    }
+
     /// <summary>
     /// 反序列化对象
     /// </summary>

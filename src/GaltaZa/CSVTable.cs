@@ -123,6 +123,51 @@ namespace GaltaZa
             return table;
         }
 
+        /// <summary>
+        /// Compares a saved table with this version's preset by its fields: the saved rows and
+        /// values are kept, a column only the preset has takes the preset row's value (empty for a
+        /// row the preset lacks), and rows only in the preset are added. No saved copy: the preset.
+        /// </summary>
+        public static CSVTable Merge(CSVTable presetTable, CSVTable persistentTable)
+        {
+            if (persistentTable == null || presetTable == null)
+            {
+                return persistentTable == null ? presetTable : persistentTable;
+            }
+            List<string> keyList = new List<string>(presetTable.AtrributeKeys);
+            foreach (string key in persistentTable.AtrributeKeys)
+            {
+                if (!keyList.Contains(key)) keyList.Add(key);
+            }
+            string[] keys = keyList.ToArray();
+            CSVTable table = new CSVTable(persistentTable.Name, keys);
+            foreach (CSVDataObject savedObject in persistentTable)
+            {
+                CSVDataObject presetObject = presetTable[savedObject.ID];
+                Dictionary<string, string> datas = new Dictionary<string, string>();
+                foreach (string key in keys)
+                {
+                    string value = persistentTable.AtrributeKeys.Contains(key) ? savedObject[key]
+                        : presetObject != null ? presetObject[key] : string.Empty;
+                    datas[key] = value;
+                }
+                table[savedObject.ID] = new CSVDataObject(savedObject.ID, datas, keys);
+            }
+            foreach (CSVDataObject presetObject in presetTable)
+            {
+                if (table[presetObject.ID] == null)
+                {
+                    Dictionary<string, string> datas = new Dictionary<string, string>();
+                    foreach (string key in keys)
+                    {
+                        datas[key] = presetTable.AtrributeKeys.Contains(key) ? presetObject[key] : string.Empty;
+                    }
+                    table[presetObject.ID] = new CSVDataObject(presetObject.ID, datas, keys);
+                }
+            }
+            return table;
+        }
+
         public IEnumerator<CSVDataObject> GetEnumerator()
         {
             // A copy, so a row set while enumerating does not break the loop.

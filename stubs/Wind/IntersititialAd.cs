@@ -2,6 +2,9 @@
 // succeeds at once (OnIntersititialAdLoad) and the ad is then Ready; Show plays an empty ad:
 // OnAdShow at once, then on the next frame OnVideoComplete and OnAdClose. A shown ad is not Ready
 // again until it is loaded again; Show on an ad that is not Ready does nothing.
+// Each load, show and close is logged, as the SDK logs in the debug mode the game starts it in.
+using UnityEngine;
+
 namespace Wind.Advertisements
 {
     public sealed class IntersititialAd
@@ -23,6 +26,7 @@ namespace Wind.Advertisements
         public void LoadIntersititialAd()
         {
             ready = true;
+            Debug.Log("[Wind] interstitial loaded: " + request.PlacementId);
             listener?.OnIntersititialAdLoad(this);
         }
 
@@ -38,10 +42,12 @@ namespace Wind.Advertisements
                 return;
             }
             ready = false;
+            Debug.Log("[Wind] interstitial shown: " + request.PlacementId);
             listener?.OnAdShow(this);
             AdRunner.NextFrame(() =>
             {
                 listener?.OnVideoComplete(this);
+                Debug.Log("[Wind] interstitial closed: " + request.PlacementId);
                 listener?.OnAdClose(this);
             });
         }

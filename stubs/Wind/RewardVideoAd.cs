@@ -2,7 +2,9 @@
 // succeeds at once (OnRewardVideoAdLoad) and the ad is then Ready; Show plays an empty ad:
 // OnAdShow at once, then on the next frame OnVideoComplete and OnAdClose with a completed view.
 // A shown ad is not Ready again until it is loaded again; Show on an ad that is not Ready does
-// nothing.
+// nothing. Each load, show and close is logged, as the SDK logs in the debug mode the game starts it in.
+using UnityEngine;
+
 namespace Wind.Advertisements
 {
     public sealed class RewardVideoAd
@@ -24,6 +26,7 @@ namespace Wind.Advertisements
         public void LoadRewardVideoAd()
         {
             ready = true;
+            Debug.Log("[Wind] rewarded video loaded: " + request.PlacementId);
             listener?.OnRewardVideoAdLoad(this);
         }
 
@@ -39,10 +42,12 @@ namespace Wind.Advertisements
                 return;
             }
             ready = false;
+            Debug.Log("[Wind] rewarded video shown: " + request.PlacementId);
             listener?.OnAdShow(this);
             AdRunner.NextFrame(() =>
             {
                 listener?.OnVideoComplete(this);
+                Debug.Log("[Wind] rewarded video closed: " + request.PlacementId);
                 listener?.OnAdClose(this, new RewardInfo
                 {
                     IsCompletedView = true,

@@ -201,6 +201,7 @@ public class AdsManager
         rewardAd.SetRewardAdListener(new RewardVideoAdListener());
         rewardAd.LoadRewardVideoAd();
         m_RewarList.Add(rewardAd);
+        m_Rewardict[id] = rewardAd;
     }
 
     void playRewardAction(int id)
@@ -342,6 +343,7 @@ public class AdsManager
         Intersititial.SetIntersititialAdListener(new IntersititialAdListener());
         Intersititial.LoadIntersititialAd();
         m_IntersititialList.Add(Intersititial);
+        m_Intersititialdict[id] = Intersititial;
     }
 
     void playIntersititialdictAction(int id)

@@ -92,14 +92,12 @@ public class ReseLineUIElement : MonoBehaviour
      
         _research_Btn.onClick.RemoveAllListeners();
 
-        _research_Btn.gameObject.SetActive(false);
+        _research_Btn.onClick.AddListener(_speedUpHanler);
     }
 
     public void SetRunningElement(string name, Sprite icon, string overview, DateTime overTime, UnityAction running, UnityAction complete)
     {
         Debug.Log("Now is Running Status");
-
-        _research_Btn.gameObject.SetActive(false);
 
         InitElement(name, icon, overview);
 
@@ -113,8 +111,6 @@ public class ReseLineUIElement : MonoBehaviour
 
 
         _research_Btn.onClick.RemoveAllListeners();
-        // This listener goes on a button hidden above, so it only matters if the button is shown
-        // again.
         _research_Btn.onClick.AddListener(running);
 
         _completeHandler = complete;

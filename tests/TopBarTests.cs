@@ -95,6 +95,16 @@ namespace Tests
         }
 
         [Fact]
+        public void OfflineRevenueX5PaysFiveTimesAsSilverAfterAnAd()
+        {
+            using (var host = Seeded(("YinMoney", 100), ("Off_LineTime", DateTime.Now.AddMinutes(-150).ToBinary())))
+            {
+                host.Run("click " + Bar + "/OfflineRevenue/ShowOff/butX5", "wait 0.5", "show " + Bar + "/YinMoney_Text");
+                Assert.Contains("YinMoney_Text text=\"1350\"", host.After("show " + Bar + "/YinMoney_Text"));
+            }
+        }
+
+        [Fact]
         public void AFirstLaunchShowsNoOfflinePanelAndItsQuitTimeIsSaved()
         {
             using (var host = new GameHost())

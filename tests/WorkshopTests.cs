@@ -115,7 +115,7 @@ namespace Tests
                 Assert.Contains("_name_Text text=\"棉花糖\"", host.After("show " + Line));
                 Assert.Contains("_comfirm_Btn button=on", host.After("show " + Lines + "/_cancelTip_Panel"));
                 string cancelled = host.After("show " + Lines);
-                Assert.DoesNotContain("text=\"棉花糖\"", cancelled);
+                Assert.DoesNotContain("_productLinePre", cancelled);
                 Assert.DoesNotContain("_cancelTip_Panel", cancelled);
                 Assert.DoesNotContain("棉花糖", host.SavedTable("WorkLineData"));
                 Assert.Contains("_noneTip_Panel", host.After("show " + Step1));
@@ -144,7 +144,7 @@ namespace Tests
                 Assert.Contains("_name_Text text=\"草莓软糖\"", done);
                 Assert.Contains("完成啦！", done);
                 Assert.Contains("_control_Btn button=on image=_fetch_Spr", done);
-                Assert.DoesNotContain("草莓软糖", host.After("show " + Lines));
+                Assert.DoesNotContain("_productLinePre", host.After("show " + Lines));
                 Assert.Contains("草莓软糖,1", host.SavedTable("WarehouseData"));
                 Assert.Contains("草莓软糖,Known", host.SavedTable("GoodsFilterData"));
                 Assert.DoesNotContain("草莓软糖", host.SavedTable("WorkLineData"));

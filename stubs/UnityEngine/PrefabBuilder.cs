@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's prefab assets: builds a GameObject tree from a prefab description
 // (src/Resources/Prefabs/<Name>.prefab: one line per object, its path, then its components with field values;
-// GameObject(active=false) builds the object inactive, as a scene may hold it).
+// the word `inactive` among them builds the object inactive, as a scene may hold it hidden).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -30,12 +30,7 @@ namespace UnityEngine
                     int start = i;
                     while (i < line.Length && line[i] != ' ' && line[i] != '(') i++;
                     if (i == start) break;
-                    if (line.Substring(start, i - start) == "GameObject" && line.IndexOf("active=false", i) == i + 1)
-                    {
-                        node._activeSelf = false;
-                        i = line.IndexOf(')', i) + 1;
-                        continue;
-                    }
+                    if (line.Substring(start, i - start) == "inactive") { node._activeSelf = false; continue; }
                     Type type = TypeOf(line.Substring(start, i - start));
                     Component component = node.GetComponent(type);
                     if (i < line.Length && line[i] == '(')

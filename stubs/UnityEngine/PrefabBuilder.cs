@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's prefab assets: builds a GameObject tree from a prefab description
-// (src/Resources/Prefabs/<Name>.prefab: one line per object, its path, then its components with field values).
+// (src/Resources/Prefabs/<Name>.prefab: one line per object, its path, then its components with field values;
+// the word `inactive` among them saves the object inactive, as a scene may hold it).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -29,6 +30,7 @@ namespace UnityEngine
                     int start = i;
                     while (i < line.Length && line[i] != ' ' && line[i] != '(') i++;
                     if (i == start) break;
+                    if (line.Substring(start, i - start) == "inactive") { node._activeSelf = false; continue; }
                     Type type = TypeOf(line.Substring(start, i - start));
                     Component component = node.GetComponent(type);
                     if (i < line.Length && line[i] == '(')

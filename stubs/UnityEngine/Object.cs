@@ -133,6 +133,8 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || f.Name.Contains("<")) continue;
+                    // Unity serializes no dictionaries or other generic collections than List<T>.
+                    if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() != typeof(List<>) && !typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType)) continue;
                     if (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) list.Add(f);
                 }
             }
@@ -169,6 +171,7 @@ namespace UnityEngine
         {
             if (type == typeof(string)) return "";
             if (type == typeof(Sprite)) return new Sprite(name);
+            if (type == typeof(AnimationClip)) return new AnimationClip();
             if (typeof(Events.UnityEventBase).IsAssignableFrom(type) && !type.IsAbstract) return Activator.CreateInstance(type, true);
             if (type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract))
             {

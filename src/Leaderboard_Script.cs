@@ -360,6 +360,7 @@ public class Leaderboard_Script : MonoBehaviour
 
 
         //从当前数据取随机数 姓  
+        string name = "";
         int num = Random.Range(2, 4);
         if (2 == num)
         {
@@ -432,6 +433,7 @@ public class Leaderboard_Script : MonoBehaviour
 
 
         //从当前数据取随机数 姓  
+        string name = "";
         int num = Random.Range(2, 4);
         if (2 == num)
         {

@@ -31,9 +31,14 @@ namespace UnityEngine.UI
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
     }
 
-    public class Selectable : MonoBehaviour
+    /// <summary>Takes the presses made on it, so they do not reach the objects behind it.</summary>
+    public class Selectable : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         [SerializeField] private bool m_Interactable = true;
+
+        public void OnPointerDown(PointerEventData eventData) { }
+
+        public void OnPointerUp(PointerEventData eventData) { }
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Plain tip panel: shown and hidden by SetActive. Subclasses wire the background button.
+/// Plain tip panel: shown and hidden by SetActive; tapping the background closes it.
 /// </summary>
 public class Panel_Tip : MonoBehaviour
 {
@@ -10,6 +10,11 @@ public class Panel_Tip : MonoBehaviour
     /// </summary>
     [SerializeField]
     protected SimpleButton _bg_Btn;
+
+    private void Awake()
+    {
+        _bg_Btn.onClick.AddListener(Close);
+    }
 
     public void Open()
     {

@@ -408,11 +408,9 @@ public class GoodsFilterFactory : CommonSingleton<GoodsFilterFactory>
     {
         if (_suitFilterDic.ContainsKey(suitName))
         {
-            // Unlike candy and material changes, this is not written to disk until some other
-            // change triggers a save.
             _suitFilterDic[suitName] = status;
-            
-            //这里会频繁调用 所以不保存
+            //保存
+            _save(FACTORY_NAME);
         }
         else
         {

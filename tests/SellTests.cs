@@ -54,8 +54,7 @@ namespace Tests
                 commands.Add("show " + Setting);
                 commands.Add("click " + Setting + "/_confirm_Btn");
                 commands.Add("show " + Shelf);
-                // The same candy on a second box: its tip, shut first, opens again.
-                commands.Add("click " + Boxes + "default/_candyUsed_Panel/_bg_Btn");
+                // The same candy on a second box opens its tip.
                 commands.Add("show " + Boxes + "default/_candyUsed_Panel");
                 commands.Add("drag " + Goods + "棉花糖 " + Boxes + "default");
                 commands.Add("show " + Boxes + "default/_candyUsed_Panel");
@@ -119,6 +118,7 @@ namespace Tests
                 commands.AddRange(Repeat("click " + Setting + "/_add_Btn", 4));
                 commands.Add("click " + Setting + "/_confirm_Btn");
                 commands.Add("click " + Shelf + "/back_Btn");
+                commands.Add("show " + Shop + "/_account_Panel");
                 commands.Add("click Canvas/View_Main_SellGoods/back_Btn");
                 // Selling one every 2 s: 2 of the 4 sold after 5 s away.
                 commands.Add("wait 5");
@@ -134,9 +134,10 @@ namespace Tests
                 commands.Add("show " + Money);
                 host.Run(commands.ToArray());
 
-                Assert.Contains("_money_Text text=\"40\"", host.After("show " + Shop + "/_account_Panel"));
-                Assert.Contains("text=\"2040\"", host.After("show " + Money));
+                Assert.Contains("is not active", host.After("show " + Shop + "/_account_Panel"));
                 Assert.Contains("_money_Text text=\"40\"", host.After("show " + Shop + "/_account_Panel", 1));
+                Assert.Contains("text=\"2040\"", host.After("show " + Money));
+                Assert.Contains("_money_Text text=\"40\"", host.After("show " + Shop + "/_account_Panel", 2));
                 Assert.Contains("text=\"2080\"", host.After("show " + Money, 1));
                 Assert.DoesNotContain("棉花糖", host.SavedTable("SellData"));
                 Assert.DoesNotContain("Exception", host.Log);
@@ -158,6 +159,7 @@ namespace Tests
                     "show Canvas/View_Main_SellGoods/View_SellGoods_Preview",
                     "click Canvas/View_Main_SellGoods/View_SellGoods_Preview/back_Btn",
                     "click " + Select + "/_confirm_Btn",
+                    "show " + Select + "/_controlTip_Panel",
                     "click " + Select + "/_controlTip_Panel/_confirm_Btn",
                     "show " + Select,
                     "show " + Money,
@@ -165,7 +167,6 @@ namespace Tests
                     "show " + Shop + "/_bg_Img",
                     // Left of the worn suit: 星空套装 costs 2000, more than is left.
                     "click " + Shop + "/_rehanli_Btn",
-                    "click " + Select + "/_noMoney_Panel/_bg_Btn",
                     "click " + Dressing + "/_leftBtn",
                     "wait 1",
                     "click " + Select + "/_confirm_Btn",
@@ -178,7 +179,10 @@ namespace Tests
                 string locked = host.After("show " + Select);
                 Assert.Contains("_money_Text text=\"500\"", locked);
                 Assert.DoesNotContain("_ownerTip_Img", locked);
+                Assert.DoesNotContain("_controlTip_Panel", locked);
+                Assert.DoesNotContain("_noMoney_Panel", locked);
                 Assert.Contains("_bg_Img image=草莓套装-背景", host.After("show Canvas/View_Main_SellGoods/View_SellGoods_Preview"));
+                Assert.Contains("_confirm_Btn button=on", host.After("show " + Select + "/_controlTip_Panel"));
                 Assert.Contains("_ownerTip_Img", host.After("show " + Select, 1));
                 Assert.Contains("text=\"1500\"", host.After("show " + Money));
                 Assert.Contains("image=草莓套装-背景", host.After("show " + Shop + "/_bg_Img"));
@@ -207,8 +211,6 @@ namespace Tests
             using (var host = new GameHost())
             {
                 host.Run("click Canvas/View_MainMap/sellGoods_Btn",
-                    "click " + Shop + "/_collect_Panel/_bg_Btn",
-                    "click " + Shop + "/_achiev_Panel/_bg_Btn",
                     "show " + Shop,
                     "click " + Shop + "/_collec_Btn",
                     "click " + Shop + "/_achiev_Btn",
@@ -236,7 +238,7 @@ namespace Tests
                 commands.AddRange(Repeat("click " + Setting + "/_add_Btn", 100));
                 commands.Add("show " + Setting);
                 commands.Add("click " + Setting + "/_confirm_Btn");
-                commands.Add("click " + Boxes + "棉花糖/_boxUsed_Panel/_bg_Btn");
+                commands.Add("show " + Boxes + "棉花糖/_boxUsed_Panel");
                 commands.Add("drag " + Goods + "牛奶糖 " + Boxes + "棉花糖");
                 commands.Add("show " + Boxes + "棉花糖/_boxUsed_Panel");
                 commands.Add("show " + Setting);
@@ -246,7 +248,8 @@ namespace Tests
                 Assert.Contains("_number_Text text=\"99\"", set);
                 Assert.Contains("_add_Btn button=off", set);
                 Assert.Contains("棉花糖,21", host.SavedTable("WarehouseData"));
-                Assert.Contains("_boxUsed_Panel\n  _bg_Btn", host.After("show " + Boxes + "棉花糖/_boxUsed_Panel"));
+                Assert.Contains("is not active", host.After("show " + Boxes + "棉花糖/_boxUsed_Panel"));
+                Assert.Contains("_boxUsed_Panel\n  _bg_Btn", host.After("show " + Boxes + "棉花糖/_boxUsed_Panel", 1));
                 Assert.Contains("is not active", host.After("show " + Setting, 1));
                 Assert.DoesNotContain("Exception", host.Log);
             }

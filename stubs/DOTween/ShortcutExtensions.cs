@@ -64,21 +64,7 @@ namespace DG.Tweening
         private static void SetEuler(Transform target, Vector3 euler)
         {
             eulers.GetValue(target, _ => new EulerBox()).value = euler;
-            target.rotation = ToQuaternion(euler);
-        }
-
-        // Angles applied about z, then x, then y.
-        private static Quaternion ToQuaternion(Vector3 euler)
-        {
-            double half = System.Math.PI / 360.0;
-            double cx = System.Math.Cos(euler.x * half), sx = System.Math.Sin(euler.x * half);
-            double cy = System.Math.Cos(euler.y * half), sy = System.Math.Sin(euler.y * half);
-            double cz = System.Math.Cos(euler.z * half), sz = System.Math.Sin(euler.z * half);
-            return new Quaternion(
-                (float)(cy * sx * cz + sy * cx * sz),
-                (float)(sy * cx * cz - cy * sx * sz),
-                (float)(cy * cx * sz - sy * sx * cz),
-                (float)(cy * cx * cz + sy * sx * sz));
+            target.rotation = Quaternion.Euler(euler);
         }
     }
 }

@@ -87,8 +87,6 @@ namespace UnityEngine
 
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
         /// <summary>A child by name, or a '/' path of names; null when absent.</summary>
         public Transform Find(string path)
         {

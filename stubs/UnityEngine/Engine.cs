@@ -18,13 +18,11 @@ namespace UnityEngine
         private static readonly Stopwatch _clock = Stopwatch.StartNew();
         private static double _lastFrame;
 
-        public static int FrameCount { get; private set; }
+        private static int FrameCount;
 
         internal static void AddRoot(GameObject go) { if (!_roots.Contains(go)) _roots.Add(go); }
 
         internal static void RemoveRoot(GameObject go) { _roots.Remove(go); }
-
-        public static IEnumerable<GameObject> Roots { get { return _roots.ToArray(); } }
 
         internal static IEnumerable<GameObject> AllLiveObjects()
         {

@@ -53,11 +53,6 @@ namespace UnityEngine
             return copy;
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Instantiate(original, (Transform)null);
-        }
-
         public static void Destroy(Object obj)
         {
             if (!Alive(obj)) return;

@@ -1,21 +1,14 @@
-// Stand-in for the Wind ad SDK (Wind.Advertisements): an interstitial with no network. A load
-// succeeds at once (OnIntersititialAdLoad) and the ad is then Ready; Show plays an empty ad:
-// OnAdShow at once, then on the next frame OnVideoComplete and OnAdClose. A shown ad is not Ready
-// again until it is loaded again; Show on an ad that is not Ready does nothing.
-// Each load, show and close is logged, as the SDK logs in the debug mode the game starts it in.
-using UnityEngine;
-
+// Stand-in for the Wind ad SDK (Wind.Advertisements): an interstitial with no network (see EmptyAd).
+// The load calls OnIntersititialAdLoad; the show OnAdShow, then on the next frame OnVideoComplete and
+// OnAdClose.
 namespace Wind.Advertisements
 {
-    public sealed class IntersititialAd
+    public sealed class IntersititialAd : EmptyAd
     {
-        private readonly Request request;
         private IIntersititialAdListener listener;
-        private bool ready;
 
-        public IntersititialAd(Request request)
+        public IntersititialAd(Request request) : base(request, "interstitial")
         {
-            this.request = request;
         }
 
         public void SetIntersititialAdListener(IIntersititialAdListener listener)
@@ -25,29 +18,14 @@ namespace Wind.Advertisements
 
         public void LoadIntersititialAd()
         {
-            ready = true;
-            Debug.Log("[Wind] interstitial loaded: " + request.PlacementId);
-            listener?.OnIntersititialAdLoad(this);
-        }
-
-        public bool Ready()
-        {
-            return ready;
+            Load(() => listener?.OnIntersititialAdLoad(this));
         }
 
         public void ShowIntersititialAd()
         {
-            if (!ready)
-            {
-                return;
-            }
-            ready = false;
-            Debug.Log("[Wind] interstitial shown: " + request.PlacementId);
-            listener?.OnAdShow(this);
-            AdRunner.NextFrame(() =>
+            Show(() => listener?.OnAdShow(this), () =>
             {
                 listener?.OnVideoComplete(this);
-                Debug.Log("[Wind] interstitial closed: " + request.PlacementId);
                 listener?.OnAdClose(this);
             });
         }

@@ -56,6 +56,13 @@ namespace Tests
             return next < 0 ? Out.Substring(start) : Out.Substring(start, next - start + 1);
         }
 
+        /// <summary>Leaves a file in the save folder, as an earlier run or build would have.</summary>
+        public void WriteSave(string file, string content)
+        {
+            Directory.CreateDirectory(SaveDir);
+            File.WriteAllText(Path.Combine(SaveDir, file), content, new UTF8Encoding(false));
+        }
+
         public string SavedTable(string table)
         {
             return File.ReadAllText(Path.Combine(SaveDir, table + ".csv"), Encoding.UTF8);

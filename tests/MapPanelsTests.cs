@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -174,12 +172,11 @@ namespace Tests
                 Assert.Equal(board, Rows(host.After("show " + Board + "[1]/Scroll/Viewport/GeneratePos")));
 
                 // The player earns 10000 gold: richer than every rival (10 to 9999).
-                string save = Path.Combine(host.SaveDir, "PlayerData.csv");
-                string[] lines = File.ReadAllText(save, Encoding.UTF8).Split('\n');
+                string[] lines = host.SavedTable("PlayerData").Split('\n');
                 string[] row = lines[1].Split(',');
                 row[lines[0].Split(',').ToList().IndexOf("MoneyCount")] = "10000";
                 lines[1] = string.Join(",", row);
-                File.WriteAllText(save, string.Join("\n", lines), new UTF8Encoding(false));
+                host.WriteSave("PlayerData.csv", string.Join("\n", lines));
 
                 host.Run("click " + Map + "/ranking_Btn", "wait 0.1", "show " + Board + "/PlayerInformtion/Rank",
                     "click " + rows + "/GenerateObj[1]/Btn_Challenge", "wait 0.1", "show " + rows + "/GenerateObj[1]");

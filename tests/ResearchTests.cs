@@ -86,8 +86,7 @@ namespace Tests
             using (var host = new GameHost())
             {
                 host.Run();
-                string player = Path.Combine(host.SaveDir, "PlayerData.csv");
-                File.WriteAllText(player, File.ReadAllText(player).Replace("\nID,2000,", "\nID,50,"));
+                host.WriteSave("PlayerData.csv", host.SavedTable("PlayerData").Replace("\nID,2000,", "\nID,50,"));
 
                 host.Run(Then(OpenSelect("_reseForm_Btn"), "click " + Formula + "/_research_Btn", "show " + Formula,
                     "click " + Research + "/_scientist_Btn", "click " + Research + "/View_Research_Select/_woshopLevup_Btn",

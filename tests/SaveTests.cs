@@ -1,5 +1,3 @@
-using System.IO;
-using System.Text;
 using Xunit;
 
 namespace Tests
@@ -31,13 +29,12 @@ namespace Tests
             {
                 // What an older build left: its version, a player table without the Diamond
                 // column, goods bought, and a goods filter table without the newest suit.
-                Directory.CreateDirectory(host.SaveDir);
-                Write(host, "PlayerPrefs.txt", "CheckCode_FirstGame\t1\nCheckCode_Version\t0.9\n");
-                Write(host, "PlayerData.csv",
+                host.WriteSave("PlayerPrefs.txt", "CheckCode_FirstGame\t1\nCheckCode_Version\t0.9\n");
+                host.WriteSave("PlayerData.csv",
                     "ID,Money,HongBao,Level,ProfitLevel,SpeedLevel,CustomeerLevel,YinMoney,MoneyCount,HongBaoCount,Off_LineTime,Girl_1_Size,Girl_2_Size,Girl_3_Size,Girl_4_Size,Girl_5_Size,Girl_6_Size,ProductGrade,GoodsShelf,SuitStyle,FirstGame\n" +
                     "ID,1234,0,2,1,1,1,100,0,0,0,0,0,0,0,0,0,1,1,经典套装,1\n");
-                Write(host, "WarehouseData.csv", "Name,Quantity\n棉花糖,10\n草莓,7\n");
-                Write(host, "GoodsFilterData.csv", "Name,Status,GoodsType\n棉花糖,Ownership,Candy\n牛奶糖,Ownership,Candy\n经典套装,Unlock,Suit\n");
+                host.WriteSave("WarehouseData.csv", "Name,Quantity\n棉花糖,10\n草莓,7\n");
+                host.WriteSave("GoodsFilterData.csv", "Name,Status,GoodsType\n棉花糖,Ownership,Candy\n牛奶糖,Ownership,Candy\n经典套装,Unlock,Suit\n");
 
                 host.Run("show Canvas/View_Attribute");
                 Assert.Contains("Is Update Game!", host.Log);
@@ -55,11 +52,6 @@ namespace Tests
                 Assert.Contains("Is Normal Game!", host.Log);
                 Assert.Contains("_money_Text text=\"1234\"", host.After("show Canvas/View_Attribute"));
             }
-        }
-
-        private static void Write(GameHost host, string file, string content)
-        {
-            File.WriteAllText(Path.Combine(host.SaveDir, file), content, new UTF8Encoding(false));
         }
     }
 }

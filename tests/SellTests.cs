@@ -230,9 +230,9 @@ namespace Tests
             {
                 host.Run("wait 0.1");
                 // A later launch with 120 棉花糖 and 5 牛奶糖 owned in the warehouse.
-                File.WriteAllText(Path.Combine(host.SaveDir, "WarehouseData.csv"), "Name,Quantity\n棉花糖,120\n牛奶糖,5", new UTF8Encoding(false));
+                host.WriteSave("WarehouseData.csv", "Name,Quantity\n棉花糖,120\n牛奶糖,5");
                 string filter = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Data", "GoodsFilterData.csv"), Encoding.UTF8);
-                File.WriteAllText(Path.Combine(host.SaveDir, "GoodsFilterData.csv"), filter.Replace("牛奶糖,Known", "牛奶糖,Ownership"), new UTF8Encoding(false));
+                host.WriteSave("GoodsFilterData.csv", filter.Replace("牛奶糖,Known", "牛奶糖,Ownership"));
 
                 var commands = ToShelf("棉花糖");
                 commands.AddRange(Repeat("click " + Setting + "/_add_Btn", 100));

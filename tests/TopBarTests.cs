@@ -13,13 +13,12 @@ namespace Tests
         private static GameHost Seeded(params (string column, object value)[] values)
         {
             var host = new GameHost();
-            Directory.CreateDirectory(host.SaveDir);
-            File.WriteAllText(Path.Combine(host.SaveDir, "PlayerPrefs.txt"), "CheckCode_FirstGame\t1\nCheckCode_Version\t1.0\n", new UTF8Encoding(false));
+            host.WriteSave("PlayerPrefs.txt", "CheckCode_FirstGame\t1\nCheckCode_Version\t1.0\n");
             string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Data", "PlayerData.csv"), Encoding.UTF8);
             string[] columns = lines[0].Split(',');
             string[] row = lines[1].Split(',');
             foreach (var (column, value) in values) row[Array.IndexOf(columns, column)] = value.ToString();
-            File.WriteAllText(Path.Combine(host.SaveDir, "PlayerData.csv"), lines[0] + "\n" + string.Join(",", row) + "\n", new UTF8Encoding(false));
+            host.WriteSave("PlayerData.csv", lines[0] + "\n" + string.Join(",", row) + "\n");
             return host;
         }
 

@@ -8,6 +8,9 @@ namespace Tests
     /// <summary>Runs the built host as a player would: a fresh save folder, commands on standard input.</summary>
     public sealed class GameHost : IDisposable
     {
+        /// <summary>The guide's next button; three clicks page through the first-launch guide and past it.</summary>
+        public const string NextGuidePage = "click Canvas/View_Main_Guide/View_Main_Guide/_next";
+
         public string SaveDir { get; } = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
         public string Out { get; private set; }

@@ -9,7 +9,7 @@ namespace Tests
     public class MapPanelsTests
     {
         private const string Map = "Canvas/View_MainMap";
-        private const string Next = "click Canvas/View_Main_Guide/View_Main_Guide/_next";
+        private const string Next = GameHost.NextGuidePage;
         private const string Board = Map + "/UI_Leaderboard";
 
         private static string[] AfterGuide(params string[] commands)

@@ -6,9 +6,9 @@ namespace Tests
     {
         private static readonly string[] SkipGuide =
         {
-            "click Canvas/View_Main_Guide/View_Main_Guide/_next",
-            "click Canvas/View_Main_Guide/View_Main_Guide/_next",
-            "click Canvas/View_Main_Guide/View_Main_Guide/_next",
+            GameHost.NextGuidePage,
+            GameHost.NextGuidePage,
+            GameHost.NextGuidePage,
         };
 
         private static string[] Commands(params string[] commands)

@@ -168,7 +168,7 @@ namespace Tests
         {
             using (var host = new GameHost())
             {
-                string guide = "click Canvas/View_Main_Guide/View_Main_Guide/_next";
+                string guide = GameHost.NextGuidePage;
                 string map = "Canvas/View_MainMap/UpDateControl";
                 host.Run(guide, guide, guide, "show " + map, "wait 3.5", "show " + map, "click " + map + "/hongbao", "show " + map);
                 Assert.DoesNotContain("hongbao", host.After("show " + map));

@@ -13,9 +13,9 @@ namespace Tests
             using (var host = new GameHost())
             {
                 host.Run(
-                    "click Canvas/View_Main_Guide/View_Main_Guide/_next",
-                    "click Canvas/View_Main_Guide/View_Main_Guide/_next",
-                    "click Canvas/View_Main_Guide/View_Main_Guide/_next",
+                    GameHost.NextGuidePage,
+                    GameHost.NextGuidePage,
+                    GameHost.NextGuidePage,
                     "click Canvas/View_MainMap/rawMaterialsShop_Btn",
                     "click " + shop + "/_boss_Btn",
                     "click " + shop + "/View_RawMatShop_Option/_buy_Btn",

@@ -105,9 +105,10 @@ using GaltaZa;
          _sweetResult_Img.gameObject.SetActive(false);
          _dairyResult_Img.gameObject.SetActive(false);
          _colloidResult_Img.gameObject.SetActive(false);
-         // Drops the chosen materials; _lastSelectType is kept, so reopening the same category
-         // reuses its list.
+         // Drops the chosen materials and the last category, so the next category opened lists
+         // today's stock.
          _magma = null;
+         _lastSelectType = CandyMaterialsType.None;
      }
      
      private void OnNextStepClick()

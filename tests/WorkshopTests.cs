@@ -196,6 +196,40 @@ namespace Tests
         }
 
         [Fact]
+        public void ASecondRoundStartedOnTheLastRoundsTabListsOnlyTodaysStockAndMakesALine()
+        {
+            using (var host = new GameHost())
+            {
+                List<string> commands = ToStep3("麦芽糖", "牛奶", "淀粉");
+                commands.AddRange(new[]
+                {
+                    "click " + Step3 + "/_production_Btn",
+                    "click " + Workshop + "/View_Workshop_FailureResult/_reproduction_Btn",
+                    "click " + Step1 + "/_colloid_Btn",
+                    "show " + Materials,
+                    "click " + Materials + "/明胶/_eventBtn",
+                    "click " + Step1 + "/_sweet_Btn",
+                    "click " + Materials + "/白砂糖/_eventBtn",
+                    "click " + Step1 + "/_dairy_Btn",
+                    "click " + Materials + "/牛奶/_eventBtn",
+                    "click " + Step1 + "/_nextStep_Btn",
+                    "click " + Step2 + "/_fruits_ListRoot/草莓/_eventBtn",
+                    "click " + Step2 + "/_nut_ListRoot/花生/_eventBtn",
+                    "click " + Step2 + "/_chemical_ListRoot/香精/_eventBtn",
+                    "click " + Step2 + "/_nextStep_Btn",
+                    "click " + Step3 + "/_production_Btn",
+                    "show " + Line,
+                });
+                host.Run(commands.ToArray());
+                string colloids = host.After("show " + Materials);
+                Assert.Contains("明胶 button=on", colloids);
+                Assert.DoesNotContain("淀粉", colloids);
+                Assert.Contains("_name_Text text=\"棉花糖\"", host.After("show " + Line));
+                Assert.DoesNotContain("Exception", host.Log);
+            }
+        }
+
+        [Fact]
         public void TheFormulaAndWarehouseButtonsOpenTheirViews()
         {
             using (var host = new GameHost())

@@ -158,7 +158,7 @@ public class View_SellGoods_Rehandling : Base_View_PanelCover {
 
     private void InitSelectPanel() {
         var data = _suitList[_dataIndex];
-        var status = _suitStatusDic[data.Style];
+        var status = GoodsFilterFactory.GetInstance().GetSuitStatus(data.Style);
         _curSelect_Panel.Init(status, data);
     }
 

@@ -163,14 +163,13 @@ namespace Tests
                     "click " + Select + "/_controlTip_Panel/_confirm_Btn",
                     "show " + Select,
                     "show " + Money,
-                    "click " + Select + "/_confirm_Btn",
-                    "show " + Shop + "/_bg_Img",
-                    // Left of the worn suit: 星空套装 costs 2000, more than is left.
-                    "click " + Shop + "/_rehanli_Btn",
+                    "click " + Dressing + "/_rightBtn",
+                    "wait 1",
                     "click " + Dressing + "/_leftBtn",
                     "wait 1",
-                    "click " + Select + "/_confirm_Btn",
                     "show " + Select,
+                    "click " + Select + "/_confirm_Btn",
+                    "show " + Shop + "/_bg_Img",
                     "show " + Money);
 
                 string list = host.After("show " + Dressing);
@@ -185,21 +184,29 @@ namespace Tests
                 Assert.Contains("_confirm_Btn button=on", host.After("show " + Select + "/_controlTip_Panel"));
                 Assert.Contains("_ownerTip_Img", host.After("show " + Select, 1));
                 Assert.Contains("text=\"1500\"", host.After("show " + Money));
+                string back = host.After("show " + Select, 2);
+                Assert.Contains("_ownerTip_Img", back);
+                Assert.DoesNotContain("_money_Text", back);
                 Assert.Contains("image=草莓套装-背景", host.After("show " + Shop + "/_bg_Img"));
-                string noMoney = host.After("show " + Select, 2);
-                Assert.Contains("_money_Text text=\"2000\"", noMoney);
-                Assert.Contains("_noMoney_Panel", noMoney);
                 Assert.Contains("text=\"1500\"", host.After("show " + Money, 1));
 
+                // Relaunched straight after the purchase: left of the worn suit, 星空套装 costs 2000, more than is left.
                 host.Run("click Canvas/View_MainMap/sellGoods_Btn",
                     "show " + Shop + "/_bg_Img",
                     "click " + Shop + "/_rehanli_Btn",
                     "show " + Dressing,
+                    "click " + Dressing + "/_leftBtn",
+                    "wait 1",
+                    "click " + Select + "/_confirm_Btn",
+                    "show " + Select,
                     "show " + Money);
                 Assert.Contains("image=草莓套装-背景", host.After("show " + Shop + "/_bg_Img"));
                 string relaunched = host.After("show " + Dressing);
                 Assert.Contains("星空套装-图标\n    草莓套装 image=草莓套装-图标\n    经典套装", relaunched);
                 Assert.Contains("_ownerTip_Img", relaunched);
+                string noMoney = host.After("show " + Select);
+                Assert.Contains("_money_Text text=\"2000\"", noMoney);
+                Assert.Contains("_noMoney_Panel", noMoney);
                 Assert.Contains("text=\"1500\"", host.After("show " + Money));
                 Assert.DoesNotContain("Exception", host.Log);
             }

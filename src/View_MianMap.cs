@@ -68,6 +68,7 @@ public class View_MianMap : Base_View_PanelBeincluded
         // wired to Real_name_authentication_Btn below.
         RealNameAuthentication_But.onClick.AddListener(OpenSet_UPInterface);
         yszcBtn.onClick.AddListener(OpenPrivacy_PolicyBtn);
+        Privacy_policyBtn.onClick.AddListener(OpenPrivacy_PolicyBtn);
         ranking_Btn.onClick.AddListener(openRankingInterface);
         Real_name_authentication_Btn.onClick.AddListener(() => { OpenPanel(RealNameAuthentication_Panel); });
         // TranserView switches away from this map, while the formula button below uses OpenView to

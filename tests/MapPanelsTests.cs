@@ -130,7 +130,7 @@ namespace Tests
             const string a = "Canvas/UserAgreement_Panel";
             using (var host = new GameHost())
             {
-                host.Run("click " + Map + "/yszcBtn", "wait 0.1", "show",
+                host.Run("click " + Map + "/Privacy_policyBtn", "wait 0.1", "show",
                     "click " + a + "/Btn2", "show " + a + "/Content",
                     "click " + a + "/Btn3", "show " + a + "/Content",
                     "click " + a + "/Btn1", "show " + a + "/Content",

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -72,7 +73,9 @@ namespace Tests
                 Assert.Contains("_money_Text text=\"2003\"", bar);
                 Assert.Contains("YinMoney_Text text=\"40\"", bar);
                 Assert.DoesNotContain("NoMoneyplane", bar);
-                Assert.Contains("NoMoneyplane", host.After("show " + exchange));
+                string after = host.After("show " + exchange);
+                Assert.Contains("NoMoneyplane", after);
+                Assert.Single(Regex.Matches(after, "^ *ani$", RegexOptions.Multiline));
             }
         }
 
@@ -138,11 +141,8 @@ namespace Tests
                     "send " + Bar + " AddMoneys",
                     "wait 0.5",
                     "show " + Bar + "/down",
-                    "send " + Bar + "/down/ani OnDe",
-                    "show " + Bar + "/down",
                     "show " + Bar + "/_money_Text");
-                Assert.Contains("ani", host.After("show " + Bar + "/down"));
-                Assert.DoesNotContain("ani", host.After("show " + Bar + "/down", 1));
+                Assert.DoesNotContain("ani", host.After("show " + Bar + "/down"));
                 Assert.Contains("_money_Text text=\"1505\"", host.After("show " + Bar + "/_money_Text"));
                 Assert.Equal("1500", Saved(host, "MoneyCount"));
             }
@@ -151,15 +151,21 @@ namespace Tests
         [Fact]
         public void TheRedPacketTickerAndRunnersWorkOnTheirOwn()
         {
-            using (var host = Seeded(("YinMoney", 100)))
+            // At profit level 250 the bar fills every 2 s (fill = seconds / 500 x level); the runner's clip then pays 10 to 19 silver.
+            using (var host = Seeded(("YinMoney", 100), ("ProfitLevel", 250)))
             {
                 host.Run("show " + Bar + "/HongBao_Ticker",
-                    "wait 5",
+                    "wait 1",
+                    "show " + Bar + "/YinMoney_Text",
+                    "wait 2",
+                    "show " + Bar + "/YinMoney_Text",
+                    "wait 2",
                     "show " + Bar + "/HongBao_Ticker",
-                    "send " + Bar + "/Profit_Bar/go/Runner OnAddYinMoney",
                     "show " + Bar + "/YinMoney_Text");
                 Assert.NotEqual(host.After("show " + Bar + "/HongBao_Ticker"), host.After("show " + Bar + "/HongBao_Ticker", 1));
-                Assert.Matches("YinMoney_Text text=\"11[0-9]\"", host.After("show " + Bar + "/YinMoney_Text"));
+                Assert.Contains("YinMoney_Text text=\"100\"", host.After("show " + Bar + "/YinMoney_Text"));
+                Assert.Matches("YinMoney_Text text=\"11[0-9]\"", host.After("show " + Bar + "/YinMoney_Text", 1));
+                Assert.Matches("YinMoney_Text text=\"1(2[0-9]|3[0-8])\"", host.After("show " + Bar + "/YinMoney_Text", 2));
             }
         }
 

@@ -168,16 +168,59 @@ namespace UnityEngine
         public float length { get { return 0f; } }
     }
 
-    /// <summary>Keeps what is set on it and plays nothing.</summary>
+    /// <summary>
+    /// Keeps its parameters and plays no art, but runs its clips' events: `events` gives, per parameter, the
+    /// methods its clip calls in order (`isGo: OnAddYinMoney NoGo; isPath: OnStopMoney OnDe`). Setting that bool
+    /// true, or that trigger, sends them to its object one a frame on the following frames.
+    /// </summary>
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
+        private static readonly List<Animator> _playing = new List<Animator>();
 
-        public void SetBool(string name, bool value) { _parameters[name] = value; }
+        [SerializeField] private string events;
+
+        private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
+        private readonly Queue<string> _pending = new Queue<string>();
+        private int _playedAt;
+
+        public void SetBool(string name, bool value)
+        {
+            _parameters[name] = value;
+            if (value) Play(name);
+        }
 
         public void SetInteger(string name, int value) { _parameters[name] = value; }
 
-        public void SetTrigger(string name) { _parameters[name] = true; }
+        public void SetTrigger(string name)
+        {
+            _parameters[name] = true;
+            Play(name);
+        }
+
+        private void Play(string parameter)
+        {
+            if (string.IsNullOrEmpty(events)) return;
+            foreach (string clip in events.Split(';'))
+            {
+                string[] parts = clip.Split(':');
+                if (parts[0].Trim() != parameter) continue;
+                _pending.Clear();
+                foreach (string method in parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries)) _pending.Enqueue(method);
+                _playedAt = Engine.FrameCount;
+                if (!_playing.Contains(this)) _playing.Add(this);
+            }
+        }
+
+        /// <summary>After the frame's Updates: each playing animator sends its clip's next event.</summary>
+        internal static void RunEvents()
+        {
+            foreach (Animator animator in _playing.ToArray())
+            {
+                if (!Object.Alive(animator) || animator._pending.Count == 0) { _playing.Remove(animator); continue; }
+                if (animator._playedAt == Engine.FrameCount || !animator.enabled || !animator.gameObject.activeInHierarchy) continue;
+                animator.gameObject.SendMessage(animator._pending.Dequeue(), null);
+            }
+        }
     }
 
     public class AudioSource : Behaviour

@@ -18,7 +18,7 @@ namespace UnityEngine
         private static readonly Stopwatch _clock = Stopwatch.StartNew();
         private static double _lastFrame;
 
-        private static int FrameCount;
+        internal static int FrameCount;
 
         internal static void AddRoot(GameObject go) { if (!_roots.Contains(go)) _roots.Add(go); }
 
@@ -166,7 +166,7 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>One frame: Start for the new, Update for all, coroutines, then what was destroyed.</summary>
+        /// <summary>One frame: Start for the new, Update for all, animation events, coroutines, then what was destroyed.</summary>
         public static void Frame()
         {
             double now = _clock.Elapsed.TotalSeconds;
@@ -185,6 +185,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour mb in live)
                 if (mb._started && Ready(mb)) Lifecycle.Invoke(mb, "Update");
+            Animator.RunEvents();
             foreach (Coroutine co in _coroutines.ToArray())
             {
                 if (!_coroutines.Contains(co)) continue;

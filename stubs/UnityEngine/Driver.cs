@@ -22,7 +22,9 @@ namespace UnityEngine
                 case "click": return Click(Arg(1));
                 case "drag": return Drag(Arg(1), Arg(2));
                 case "slide": return Slide(Arg(1), float.Parse(Arg(2), CultureInfo.InvariantCulture));
-                case "type": return Type(Arg(1), line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries)[2]);
+                case "type":
+                    string[] typed = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+                    return Type(Arg(1), typed.Length > 2 ? typed[2] : "");
                 case "send": return Send(Arg(1), Arg(2), words.Length > 3 ? words[3] : null);
                 case "wait": Engine.Run(float.Parse(Arg(1), CultureInfo.InvariantCulture)); return "";
                 default: return "unknown command: " + words[0];

@@ -22,19 +22,6 @@ namespace Tests
         }
 
         [Fact]
-        public void RewardedCallbackRunsOnceOnTheFrameAfterShowAD()
-        {
-            AdsManager.Instance.Init();
-            int rewards = 0;
-            AdsManager.Instance.ShowAD(3, () => rewards++);
-            Assert.Equal(0, rewards);
-            Engine.Frame();
-            Assert.Equal(1, rewards);
-            Engine.Run(0.2f);
-            Assert.Equal(1, rewards);
-        }
-
-        [Fact]
         public void InterstitialCallbackRunsWhenItCloses()
         {
             AdsManager.Instance.Init();

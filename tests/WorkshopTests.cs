@@ -232,20 +232,24 @@ namespace Tests
         [Fact]
         public void TheFormulaAndWarehouseButtonsOpenTheirViews()
         {
+            const string book = "Canvas/View_Research_FormulaShow";
+            string[] formulaButtons = { Workshop + "/_formula_Btn", Workshop + "/_formula_Btn1", Machine + "/_formula_Btn", Machine + "/_formula_Btn2" };
+            var commands = new List<string> { "click Canvas/View_MainMap/workshop_Btn" };
+            foreach (string button in formulaButtons)
+            {
+                if (button.StartsWith(Machine)) commands.Add("click " + Workshop + "/_machine_Btn");
+                commands.AddRange(new[] { "click " + button, "show " + book, "click " + book + "/back_Btn", "show " + book });
+            }
+            commands.AddRange(new[] { "click " + Machine + "/back_Btn", "click " + Workshop + "/_wareHouse_Btn", "show Canvas/View_Workshop_WareHouse" });
             using (var host = new GameHost())
             {
-                host.Run("click Canvas/View_MainMap/workshop_Btn",
-                    "click " + Workshop + "/_formula_Btn",
-                    "click " + Workshop + "/_formula_Btn1",
-                    "click " + Workshop + "/_machine_Btn",
-                    "click " + Machine + "/_formula_Btn",
-                    "click " + Machine + "/_formula_Btn2",
-                    "click " + Workshop + "/_wareHouse_Btn",
-                    "show");
-                // The two views are other issues' prefabs: each click reaches OpenView, which loads the view or names its prefab as missing.
-                string shown = host.After("show");
-                Assert.True(host.Log.Split("Prefabs/View_Research_FormulaShow not be found").Length == 5 || shown.Contains("View_Research_FormulaShow"));
-                Assert.True(host.Log.Contains("Prefabs/View_Workshop_WareHouse not be found") || shown.Contains("View_Workshop_WareHouse"));
+                host.Run(commands.ToArray());
+                for (int i = 0; i < formulaButtons.Length; i++)
+                {
+                    Assert.StartsWith("View_Research_FormulaShow\n", host.After("show " + book, 2 * i));
+                    Assert.Contains("is not active", host.After("show " + book, 2 * i + 1));
+                }
+                Assert.StartsWith("View_Workshop_WareHouse\n", host.After("show Canvas/View_Workshop_WareHouse"));
             }
         }
     }

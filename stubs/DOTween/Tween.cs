@@ -13,7 +13,6 @@ namespace DG.Tweening
         internal int loops = 1;
         internal LoopType loopType = LoopType.Restart;
         internal bool isRelative;
-        internal Ease ease = Ease.Linear;
         internal TweenCallback onComplete;
 
         // The object the tween moves; when it is destroyed the tween is dropped. Null for none.

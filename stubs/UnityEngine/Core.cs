@@ -33,7 +33,7 @@ namespace UnityEngine
         public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
     }
 
-    public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, Japanese, French, Korean, German, Unknown }
+    public enum SystemLanguage { Chinese, ChineseSimplified, English, Japanese, French, Korean, German }
 
     public static class Application
     {
@@ -138,7 +138,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static Vector3 mousePosition { get; internal set; }
+        public static Vector3 mousePosition { get; }
     }
 
     public static class JsonUtility
@@ -250,20 +250,15 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
         public Type m_Type0;
-        public Type m_Type1;
 
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 
     /// <summary>Android interop with no Java side: calls do nothing and return default values.</summary>

@@ -41,8 +41,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction<T0> call) { _listeners.Add(call); }
 
-        public void RemoveAllListeners() { _listeners.Clear(); }
-
         public void Invoke(T0 arg0) { Run(_listeners.ToArray(), arg0); }
     }
 }

@@ -73,8 +73,7 @@ namespace UnityEngine
         internal Component AttachComponent(Type type, bool fill)
         {
             foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { required.m_Type0, required.m_Type1 })
-                    if (t != null && !HasComponent(t)) AttachComponent(t, fill);
+                if (!HasComponent(required.m_Type0)) AttachComponent(required.m_Type0, fill);
             var c = (Component)Activator.CreateInstance(type, true);
             c._gameObject = this;
             _components.Add(c);
@@ -95,8 +94,6 @@ namespace UnityEngine
                 if (go.name == name && go.activeInHierarchy) return go;
             return Engine.FindPath(name, false);
         }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
 
         public void SendMessage(string methodName, object value)
         {

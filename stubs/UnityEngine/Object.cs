@@ -28,8 +28,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public static implicit operator bool(Object o) { return Alive(o); }
-
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && !Alive(this); }
 
         public override int GetHashCode() { return base.GetHashCode(); }

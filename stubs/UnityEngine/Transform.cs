@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine: Transform and RectTransform, a plain hierarchy with placement kept as values.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> _children = new List<Transform>();
         private Transform _parent;
@@ -125,8 +124,6 @@ namespace UnityEngine
                 to.offsetMax = rect.offsetMax;
             }
         }
-
-        public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
     }
 
     public class RectTransform : Transform

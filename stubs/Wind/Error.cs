@@ -12,10 +12,5 @@ namespace Wind.Advertisements
             this.errorCode = errorCode;
             this.message = message;
         }
-
-        public override string ToString()
-        {
-            return errorCode + ": " + message;
-        }
     }
 }

@@ -14,10 +14,19 @@ namespace Tests
         private const string Lines = Workshop + "/View_Workshop_InProduction";
         private const string Line = Lines + "/_uiElemList_Root/_productLinePre";
 
+        /// <summary>Step 2's three additives chosen, on to step 3.</summary>
+        private static readonly string[] Additives =
+        {
+            "click " + Step2 + "/_fruits_ListRoot/草莓/_eventBtn",
+            "click " + Step2 + "/_nut_ListRoot/花生/_eventBtn",
+            "click " + Step2 + "/_chemical_ListRoot/香精/_eventBtn",
+            "click " + Step2 + "/_nextStep_Btn",
+        };
+
         /// <summary>From the main map into the machine, then the six ingredients chosen up to step 3.</summary>
         private static List<string> ToStep3(string sweet, string dairy, string colloid)
         {
-            return new List<string>
+            var commands = new List<string>
             {
                 "click Canvas/View_MainMap/workshop_Btn",
                 "click " + Workshop + "/_machine_Btn",
@@ -28,11 +37,9 @@ namespace Tests
                 "click " + Step1 + "/_colloid_Btn",
                 "click " + Materials + "/" + colloid + "/_eventBtn",
                 "click " + Step1 + "/_nextStep_Btn",
-                "click " + Step2 + "/_fruits_ListRoot/草莓/_eventBtn",
-                "click " + Step2 + "/_nut_ListRoot/花生/_eventBtn",
-                "click " + Step2 + "/_chemical_ListRoot/香精/_eventBtn",
-                "click " + Step2 + "/_nextStep_Btn",
             };
+            commands.AddRange(Additives);
+            return commands;
         }
 
         [Fact]
@@ -213,13 +220,9 @@ namespace Tests
                     "click " + Step1 + "/_dairy_Btn",
                     "click " + Materials + "/牛奶/_eventBtn",
                     "click " + Step1 + "/_nextStep_Btn",
-                    "click " + Step2 + "/_fruits_ListRoot/草莓/_eventBtn",
-                    "click " + Step2 + "/_nut_ListRoot/花生/_eventBtn",
-                    "click " + Step2 + "/_chemical_ListRoot/香精/_eventBtn",
-                    "click " + Step2 + "/_nextStep_Btn",
-                    "click " + Step3 + "/_production_Btn",
-                    "show " + Line,
                 });
+                commands.AddRange(Additives);
+                commands.AddRange(new[] { "click " + Step3 + "/_production_Btn", "show " + Line });
                 host.Run(commands.ToArray());
                 string colloids = host.After("show " + Materials);
                 Assert.Contains("明胶 button=on", colloids);

@@ -9,13 +9,22 @@ namespace Tests
     public sealed class GameHost : IDisposable
     {
         /// <summary>The guide's next button; three clicks page through the first-launch guide and past it.</summary>
-        public const string NextGuidePage = "click Canvas/View_Main_Guide/View_Main_Guide/_next";
+        private const string NextGuidePage = "click Canvas/View_Main_Guide/View_Main_Guide/_next";
 
         public string SaveDir { get; } = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
         public string Out { get; private set; }
 
         public string Log { get; private set; }
+
+        /// <summary>The commands of a first launch: the guide paged through, then these.</summary>
+        public static string[] AfterGuide(params string[] commands)
+        {
+            var all = new string[3 + commands.Length];
+            all[0] = all[1] = all[2] = NextGuidePage;
+            commands.CopyTo(all, 3);
+            return all;
+        }
 
         /// <summary>Starts the game, feeds it the commands and then quit, and keeps what it printed.</summary>
         public GameHost Run(params string[] commands)

@@ -9,20 +9,14 @@ namespace Tests
     public class MapPanelsTests
     {
         private const string Map = "Canvas/View_MainMap";
-        private const string Next = GameHost.NextGuidePage;
         private const string Board = Map + "/UI_Leaderboard";
-
-        private static string[] AfterGuide(params string[] commands)
-        {
-            return new[] { Next, Next, Next }.Concat(commands).ToArray();
-        }
 
         [Fact]
         public void RedPacketClaimAddsSixtySixThenPacketsShowAmountAndBalanceTheSecondAfterAnAd()
         {
             using (var host = new GameHost())
             {
-                host.Run(AfterGuide(
+                host.Run(GameHost.AfterGuide(
                     "click " + Map + "/hongbao_Btn", "wait 0.1",
                     "show " + Map + "/hongbao_Panel",
                     "click " + Map + "/hongbao_Panel/Claim/Claim_Btn", "wait 0.1",
@@ -59,7 +53,7 @@ namespace Tests
         {
             using (var host = new GameHost())
             {
-                host.Run(AfterGuide(
+                host.Run(GameHost.AfterGuide(
                     "click " + Map + "/zhuanpan_But", "wait 0.1",
                     "show " + Map + "/ZhuanPan_Panel/Mf",
                     "click " + Map + "/ZhuanPan_Panel/Mf", "wait 9",
@@ -161,7 +155,7 @@ namespace Tests
             string rows = Board + "/Scroll/Viewport/GeneratePos";
             using (var host = new GameHost())
             {
-                host.Run(AfterGuide("click " + Map + "/ranking_Btn", "wait 0.1", "show " + rows, "show " + Board + "/PlayerInformtion/Rank",
+                host.Run(GameHost.AfterGuide("click " + Map + "/ranking_Btn", "wait 0.1", "show " + rows, "show " + Board + "/PlayerInformtion/Rank",
                     "click " + Map + "/ranking_Btn", "wait 0.1", "show " + Board + "[1]/Scroll/Viewport/GeneratePos"));
                 List<(string, int)> board = Rows(host.After("show " + rows));
                 Assert.Equal(41, board.Count);

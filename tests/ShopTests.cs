@@ -4,21 +4,6 @@ namespace Tests
 {
     public class ShopTests
     {
-        private static readonly string[] SkipGuide =
-        {
-            GameHost.NextGuidePage,
-            GameHost.NextGuidePage,
-            GameHost.NextGuidePage,
-        };
-
-        private static string[] Commands(params string[] commands)
-        {
-            var all = new string[SkipGuide.Length + commands.Length];
-            SkipGuide.CopyTo(all, 0);
-            commands.CopyTo(all, SkipGuide.Length);
-            return all;
-        }
-
         [Fact]
         public void RawMaterialsShopSellsTheUnlockedGoodsOfEachTabWhileTheMoneyLasts()
         {
@@ -28,7 +13,7 @@ namespace Tests
             const string money = "show Canvas/View_Attribute/_money_Text";
             using (var host = new GameHost())
             {
-                host.Run(Commands(
+                host.Run(GameHost.AfterGuide(
                     "click Canvas/View_MainMap/rawMaterialsShop_Btn",
                     "click " + shop + "/_boss_Btn",
                     "click " + shop + "/View_RawMatShop_Option/_buy_Btn",
@@ -90,7 +75,7 @@ namespace Tests
             string goods = shop + "/View_" + name + "_Goods";
             using (var host = new GameHost())
             {
-                host.Run(Commands(
+                host.Run(GameHost.AfterGuide(
                     "click Canvas/View_MainMap/" + button,
                     "click " + shop + "/_boss_Btn",
                     "click " + option + "/_bg_Btn",

@@ -174,9 +174,8 @@ namespace Tests
         {
             using (var host = new GameHost())
             {
-                string guide = GameHost.NextGuidePage;
                 string map = "Canvas/View_MainMap/UpDateControl";
-                host.Run(guide, guide, guide, "show " + map, "wait 3.5", "show " + map, "click " + map + "/hongbao", "show " + map);
+                host.Run(GameHost.AfterGuide("show " + map, "wait 3.5", "show " + map, "click " + map + "/hongbao", "show " + map));
                 Assert.DoesNotContain("hongbao", host.After("show " + map));
                 Assert.Contains("hongbao", host.After("show " + map, 1));
                 Assert.DoesNotContain("hongbao", host.After("show " + map, 2));

@@ -12,10 +12,7 @@ namespace Tests
             const string ware = "Canvas/View_Workshop_WareHouse";
             using (var host = new GameHost())
             {
-                host.Run(
-                    GameHost.NextGuidePage,
-                    GameHost.NextGuidePage,
-                    GameHost.NextGuidePage,
+                host.Run(GameHost.AfterGuide(
                     "click Canvas/View_MainMap/rawMaterialsShop_Btn",
                     "click " + shop + "/_boss_Btn",
                     "click " + shop + "/View_RawMatShop_Option/_buy_Btn",
@@ -36,7 +33,7 @@ namespace Tests
                     "click " + ware + "/_additive_Btn/_btn",
                     "show " + ware + "/_uiElemListRoot",
                     "click " + ware + "/back_Btn",
-                    "show");
+                    "show"));
 
                 string candy = host.After("show " + ware);
                 Assert.Contains("_count_Text text=\"X10\"", candy);

@@ -240,7 +240,7 @@ namespace Tests
             var commands = new List<string> { "click Canvas/View_MainMap/workshop_Btn" };
             foreach (string button in formulaButtons)
             {
-                if (button.StartsWith(Machine)) commands.Add("click " + Workshop + "/_machine_Btn");
+                if (button == Machine + "/_formula_Btn") commands.Add("click " + Workshop + "/_machine_Btn");
                 commands.AddRange(new[] { "click " + button, "show " + book, "click " + book + "/back_Btn", "show " + book });
             }
             commands.AddRange(new[] { "click " + Machine + "/back_Btn", "click " + Workshop + "/_wareHouse_Btn", "show Canvas/View_Workshop_WareHouse" });

@@ -78,8 +78,8 @@ public class AdsManager
     Dictionary<string, IntersititialAd> m_Intersititialdict = new Dictionary<string, IntersititialAd>();
     List<IntersititialAd> m_IntersititialList = new List<IntersititialAd>();
     /// <summary>
-    /// This is cleared by a skipped interstitial and set again by a completed one. The close
-    /// callback runs only while it is true.
+    /// This is cleared by a skipped interstitial and set again by a completed one or by the close
+    /// of each ad. The close callback runs only while it is true.
     /// </summary>
     private bool IsIntersFinish = true;
     /// <summary>
@@ -155,9 +155,8 @@ public class AdsManager
 
         public void OnAdClose(RewardVideoAd ad, RewardInfo info)
         {
-            // Close runs the reward callback whether the video was skipped or not. No completion
-            // check is made here.
-            if (Instance.RewardFinishAction != null)
+            // The reward callback runs only for a video watched to the end, not for a skipped one.
+            if (info.IsCompletedView && Instance.RewardFinishAction != null)
             {
                 Instance.RewardFinishAction();
             }
@@ -295,12 +294,13 @@ public class AdsManager
 
         public void OnAdClose(IntersititialAd ad)
         {
-            // A skipped interstitial suppresses the callback. The flag starts true, so a close
-            // with no skip or complete event still fires it.
+            // A skipped interstitial suppresses the callback. The flag is set again at each close,
+            // so a later close with no skip or complete event still fires it.
             if (Instance.IntersititialFinishAction != null&&Instance.IsIntersFinish == true)
             {
                 Instance.IntersititialFinishAction();
             }
+            Instance.IsIntersFinish = true;
             Instance.RefreshIntersititialdict();
         }
 

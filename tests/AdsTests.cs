@@ -1,5 +1,8 @@
+using System;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using Wind.Advertisements;
 using Xunit;
 
 namespace Tests
@@ -30,6 +33,32 @@ namespace Tests
             Assert.Equal(0, closes);
             Engine.Frame();
             Assert.Equal(1, closes);
+        }
+
+        [Fact]
+        public void ASkippedAdGivesNoRewardAndTheNextInterstitialCloseStillCallsBack()
+        {
+            int rewards = 0, closes = 0;
+            AdsManager.Instance.ShowAD(3, () => rewards++);
+            AdsManager.Instance.ShowIntersititialAd(4, () => closes++);
+            var reward = (IRewardVideoAdListener)Listener("RewardVideoAdListener");
+            reward.OnAdClose(null, new RewardInfo { IsCompletedView = false });
+            Assert.Equal(0, rewards);
+            reward.OnAdClose(null, new RewardInfo { IsCompletedView = true });
+            Assert.Equal(1, rewards);
+
+            var interstitial = (IIntersititialAdListener)Listener("IntersititialAdListener");
+            interstitial.OnSkippedVideo(null);
+            interstitial.OnAdClose(null);
+            Assert.Equal(0, closes);
+            interstitial.OnAdClose(null); // a later ad that sends no complete event
+            Assert.Equal(1, closes);
+        }
+
+        /// <summary>The listener AdsManager gives each ad it loads, as the SDK calls it back.</summary>
+        private static object Listener(string name)
+        {
+            return Activator.CreateInstance(typeof(AdsManager).GetNestedType(name, BindingFlags.NonPublic), true);
         }
     }
 }

@@ -23,10 +23,11 @@ namespace Wind.Advertisements
 
         public void Dispose()
         {
-            // Detaches the listener before destroy. Nulling the field makes Ready return false and
-            // Show do nothing until the next load.
+            // Detaches the listener before destroy, then releases the Java reference. Nulling the
+            // field makes Ready return false and Show do nothing until the next load.
             interstitialVideoAd?.Call("setWindInterstitialAdListener", (object[])null);
             interstitialVideoAd?.Call("destroy");
+            interstitialVideoAd?.Dispose();
             interstitialVideoAd = null;
         }
 
@@ -40,10 +41,14 @@ namespace Wind.Advertisements
             var optionsJson = JsonUtility.ToJson(request.options);
             Debug.Log("req.options.toJson = " + optionsJson);
 
-            var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            using var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            // The options go to Java as a java.util.HashMap, a type the interop can pass.
+            using var options = new AndroidJavaObject("java.util.HashMap");
+            foreach (var option in request.options) options.Call<AndroidJavaObject>("put", option.Key, option.Value);
             // Built on every call, but only passed to the constructor when the Java ad object does
-            // not exist yet. Later loads reuse the existing object.
-            var loadRequest = new AndroidJavaObject("com.sigmob.windad.interstitial.WindInterstitialAdRequest",request.PlacementId,request.UserId,request.options);
+            // not exist yet. Later loads reuse the existing object. The local Java references are
+            // released when the call ends.
+            using var loadRequest = new AndroidJavaObject("com.sigmob.windad.interstitial.WindInterstitialAdRequest",request.PlacementId,request.UserId,options);
             if (interstitialVideoAd == null)
             {
                 interstitialVideoAd = new AndroidJavaObject("com.sigmob.windad.bidding.WindBiddingInterstitialAd",
@@ -76,7 +81,7 @@ namespace Wind.Advertisements
 
         public void ShowBidIntersititialAd()
         {
-            var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            using var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
             // Before the first load or after Dispose, this does nothing. The SDK's result is
             // ignored.
             interstitialVideoAd?.Call<bool>("show", new object[] { currentActivity, null });

@@ -23,10 +23,11 @@ namespace Wind.Advertisements
 
         public void Dispose()
         {
-            // Detaches the listener before destroy. Nulling the field makes Ready return false and
-            // Show do nothing until the next load.
+            // Detaches the listener before destroy, then releases the Java reference. Nulling the
+            // field makes Ready return false and Show do nothing until the next load.
             windRewardedVideoAd?.Call("setWindRewardedVideoAdListener", (object[])null);
             windRewardedVideoAd?.Call("destroy");
+            windRewardedVideoAd?.Dispose();
             windRewardedVideoAd = null;
         }
 
@@ -39,10 +40,14 @@ namespace Wind.Advertisements
             var optionsJson = JsonUtility.ToJson(request.options);
             Debug.Log("req.options.toJson = " + optionsJson);
 
-            var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            using var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            // The options go to Java as a java.util.HashMap, a type the interop can pass.
+            using var options = new AndroidJavaObject("java.util.HashMap");
+            foreach (var option in request.options) options.Call<AndroidJavaObject>("put", option.Key, option.Value);
             // Built on every call, but only passed to the constructor when the Java ad object does
-            // not exist yet. Later loads reuse the existing object.
-            var loadRequest = new AndroidJavaObject("com.sigmob.windad.rewardedVideo.WindRewardAdRequest",request.PlacementId,request.UserId,request.options);
+            // not exist yet. Later loads reuse the existing object. The local Java references are
+            // released when the call ends.
+            using var loadRequest = new AndroidJavaObject("com.sigmob.windad.rewardedVideo.WindRewardAdRequest",request.PlacementId,request.UserId,options);
             if (windRewardedVideoAd == null)
             {
                 windRewardedVideoAd = new AndroidJavaObject("com.sigmob.windad.bidding.WindBiddingRewardedAd",currentActivity, loadRequest);
@@ -61,7 +66,7 @@ namespace Wind.Advertisements
         }
         public void ShowBidRewardVideoAd()
         {
-            var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            using var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
             // Before the first load or after Dispose, this does nothing. The SDK's result is
             // ignored.
             windRewardedVideoAd?.Call<bool>("show", new object[] { currentActivity, null });

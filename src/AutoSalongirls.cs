@@ -41,14 +41,14 @@ public class AutoSalongirls : MonoBehaviour
         {
             OnAddCount(6);
         });
-        // On start, each character's state is refreshed without playing an ad. Because of the
-        // order, character 6's state is the last written to the shared preview image.
-        OnAddCount(1, false);
+        // On start, each character's state is refreshed without playing an ad. Character 1 goes
+        // last, so the shared preview, which shows character 1, ends in character 1's state.
         OnAddCount(2, false);
         OnAddCount(3, false);
         OnAddCount(4, false);
         OnAddCount(5, false);
         OnAddCount(6, false);
+        OnAddCount(1, false);
     }
     /// <summary>
     /// 添加少女
@@ -60,8 +60,8 @@ public class AutoSalongirls : MonoBehaviour
             switch (s)
             {
                 case 1:
-                    // The threshold is 24, while the text shows /25. The count climbs only in the
-                    // ad-close callback, so a count of 23 shows "24/25" after the ad and
+                    // The threshold is 24, as the text shows. The count climbs only in the
+                    // ad-close callback, so a count of 23 shows "24/24" after the ad and
                     // "unlocked" on the next tap.
                     if (_playerFactory.GetGirl_1_Size() < 24)
                     {
@@ -70,7 +70,7 @@ public class AutoSalongirls : MonoBehaviour
                         AdsManager.Instance.ShowAD(3, delegate
                         {
                             _playerFactory.AddGirl_1_size(1);
-                            girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_1_Size() + "/25次解锁";
+                            girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_1_Size() + "/24次解锁";
                             girl_ima.color = Color.black;
                         });
                     }
@@ -88,7 +88,7 @@ public class AutoSalongirls : MonoBehaviour
                         AdsManager.Instance.ShowAD(3, delegate
                         {
                             _playerFactory.AddGirl_2_size(1);
-                            girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_2_Size() + "/25次解锁";
+                            girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_2_Size() + "/24次解锁";
                             girl_ima.color = Color.black;
                         });
                     }
@@ -106,7 +106,7 @@ public class AutoSalongirls : MonoBehaviour
                         AdsManager.Instance.ShowAD(3, delegate
                         {
                             _playerFactory.AddGirl_3_size(1);
-                            girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_3_Size() + "/25次解锁";
+                            girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_3_Size() + "/24次解锁";
                             girl_ima.color = Color.black;
                         });
                     }
@@ -124,7 +124,7 @@ public class AutoSalongirls : MonoBehaviour
                         AdsManager.Instance.ShowAD(3, delegate
                         {
                             _playerFactory.AddGirl_4_size(1);
-                            girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_4_Size() + "/25次解锁";
+                            girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_4_Size() + "/24次解锁";
                             girl_ima.color = Color.black;
                         });
                     }
@@ -142,7 +142,7 @@ public class AutoSalongirls : MonoBehaviour
                         AdsManager.Instance.ShowAD(3, delegate ()
                         {
                             _playerFactory.AddGirl_5_size(1);
-                            girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_5_Size() + "/25次解锁";
+                            girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_5_Size() + "/24次解锁";
                             girl_ima.color = Color.black;
                         });
                     }
@@ -160,7 +160,7 @@ public class AutoSalongirls : MonoBehaviour
                         AdsManager.Instance.ShowAD(3, delegate ()
                         {
                             _playerFactory.AddGirl_6_size(1);
-                            girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_6_Size() + "/25次解锁";
+                            girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_6_Size() + "/24次解锁";
                             girl_ima.color = Color.black;
                         });
                     }
@@ -181,7 +181,7 @@ public class AutoSalongirls : MonoBehaviour
             case 1:
                 if (_playerFactory.GetGirl_1_Size() < 24)
                 {
-                    girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_1_Size() + "/25次解锁";
+                    girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_1_Size() + "/24次解锁";
                     girl_ima.sprite = show[0];
                     girl_ima.color = Color.black;
                 }

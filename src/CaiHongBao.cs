@@ -33,8 +33,8 @@ public class CaiHongBao : MonoBehaviour
         {
             down.SetActive(true);
             // This adds 0, so the display refreshes without the balance growing. Balances of 99 or
-            // more, and below 60, match no band below, so s keeps its previous value and that
-            // stale value is what gets shown.
+            // more, and below 60, match no band below, so s stays 0 and 0 is what gets shown.
+            s = 0;
             if (_playerFactory.GetHongBao() >= 99)
             {
                 _playerFactory.AddHongBao(0f);
@@ -77,6 +77,7 @@ public class CaiHongBao : MonoBehaviour
             AdsManager.Instance.ShowAD(3, delegate ()
             {
                 down.SetActive(true);
+                s = 0;
                 if (_playerFactory.GetHongBao() >= 99)
                 {
                     _playerFactory.AddHongBao(0f);

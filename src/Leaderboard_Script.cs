@@ -116,16 +116,17 @@ public class Leaderboard_Script : MonoBehaviour
 
         for (int i = 0; i < GoldList.Count; i++)
         {
-            // Getkeys looks names up by value, so two entries with the same money both resolve to
-            // the first matching key, and that row is generated twice.
-            if (Getkeys(GoldList[i]) == "我")
+            // Getkeys looks names up by value; equal values sit together in the sorted list, so
+            // the n-th of them takes the n-th matching key and each entry gets its own row.
+            string key = Getkeys(GoldList[i], i - GoldList.IndexOf(GoldList[i]));
+            if (key == "我")
             {
                 Rankings = i + 1;
 
-                GenerateLeaderboard(Getkeys(GoldList[i]), ((int)GoldList[i]).ToString(), national_flag[PlayerPrefs.GetInt("PlayerSprite")]);
+                GenerateLeaderboard(key, ((int)GoldList[i]).ToString(), national_flag[PlayerPrefs.GetInt("PlayerSprite")]);
             }
             else
-                GenerateLeaderboard(Getkeys(GoldList[i]), ((int)GoldList[i]).ToString(), Name_National_flagNumber[Getkeys(GoldList[i])]);
+                GenerateLeaderboard(key, ((int)GoldList[i]).ToString(), Name_National_flagNumber[key]);
         }
         // Children 2 and 3 of the player panel are assumed to be the rank Text and the flag Image.
         PlayerInformtion.gameObject.transform.GetChild(2).GetComponent<Text>().text = "排名:" + Rankings.ToString();
@@ -134,14 +135,14 @@ public class Leaderboard_Script : MonoBehaviour
     }
 
     /// <summary>
-    /// Reverse lookup: returns the first key whose value equals _temp exactly, or null when none
-    /// does.
+    /// Reverse lookup: returns the first key whose value equals _temp exactly, after skipping
+    /// that many earlier matches, or null when none does.
     /// </summary>
-    public string Getkeys(float _temp)
+    public string Getkeys(float _temp, int skip = 0)
     {
         foreach (KeyValuePair<string, float> temp in RandomName_Gold)
         {
-            if (temp.Value.Equals(_temp))
+            if (temp.Value.Equals(_temp) && skip-- == 0)
             {
                 return temp.Key;
             }
@@ -284,9 +285,9 @@ public class Leaderboard_Script : MonoBehaviour
         int num = Random.Range(2, 4);
 
         if (2 == num)
-            name = "" + xing[Random.Range(0, xing.Length - 1)] + ming[Random.Range(0, ming.Length - 1)];
+            name = "" + xing[Random.Range(0, xing.Length)] + ming[Random.Range(0, ming.Length)];
         else if (3 == num)
-            name = "" + xing[Random.Range(0, xing.Length - 1)] + ming[Random.Range(0, ming.Length - 1)] + ming[Random.Range(0, ming.Length - 1)];
+            name = "" + xing[Random.Range(0, xing.Length)] + ming[Random.Range(0, ming.Length)] + ming[Random.Range(0, ming.Length)];
 
         return name;
     }
@@ -364,13 +365,12 @@ public class Leaderboard_Script : MonoBehaviour
         int num = Random.Range(2, 4);
         if (2 == num)
         {
-            // Again, "Length - 1" with the exclusive int Range never picks the last array entry.
-            name = "" + a[Random.Range(0, a.Length - 1)] + b[Random.Range(0, b.Length - 1)];
+            name = "" + a[Random.Range(0, a.Length)] + b[Random.Range(0, b.Length)];
         }
         else
         if (3 == num)
         {
-            name = "" + a[Random.Range(0, a.Length - 1)] + b[Random.Range(0, b.Length - 1)] + b[Random.Range(0, b.Length - 1)];
+            name = "" + a[Random.Range(0, a.Length)] + b[Random.Range(0, b.Length)] + b[Random.Range(0, b.Length)];
         }
 
         return name;
@@ -437,12 +437,12 @@ public class Leaderboard_Script : MonoBehaviour
         int num = Random.Range(2, 4);
         if (2 == num)
         {
-            name = "" + a[Random.Range(0, a.Length - 1)] + b[Random.Range(0, b.Length - 1)];
+            name = "" + a[Random.Range(0, a.Length)] + b[Random.Range(0, b.Length)];
         }
         else
         if (3 == num)
         {
-            name = "" + a[Random.Range(0, a.Length - 1)] + b[Random.Range(0, b.Length - 1)] + b[Random.Range(0, b.Length - 1)];
+            name = "" + a[Random.Range(0, a.Length)] + b[Random.Range(0, b.Length)] + b[Random.Range(0, b.Length)];
         }
 
         return name;

@@ -102,9 +102,11 @@ public class OfflineRevenueControl : MonoBehaviour
             NowCatTime = new TimeSpan(RealCurTime.Ticks);
             LastCatTime = new TimeSpan(LastExitTime.Ticks);
             Timer = NowCatTime.Subtract(LastCatTime).TotalSeconds;
-            // Pauses of 50 seconds or less do not bring the panel up.
+            // Pauses of 50 seconds or less do not bring the panel up; a longer one shows the
+            // reward for the time away.
             if (Timer > 50d)
             {
+                OffMoney();
                 ShowOff.SetActive(true);
             }
         }
@@ -131,18 +133,18 @@ public class OfflineRevenueControl : MonoBehaviour
         RealTime.text = string.Format("{0:D2}小时{1:D2}分{2:D2}秒", MHour, MMinute, MSecond);
         // 100 coins per whole hour, truncated: 5400 s gives (int)150 = 150; 1799 s gives 49.
         money = (int)(DifferentTime * 100 / 3600) * luckyValue;
-        // Only the minute part counts: 2 h 05 min gives 5 and shows nothing.
-        if (MMinute>10)
+        // The whole gap in minutes counts: 2 h 05 min gives 125 and shows the panel.
+        if ((int)(DifferentTime / 60) > 10)
         {
             StartCoroutine("Show");
         }
-        // The text is set before the 10000 cap, so it can show more than is paid.
-        showText.text = "X" + money.ToString();
         //封顶10000
         if (money > 10000)
         {
             money = 10000;
         }
+        // The text is set after the 10000 cap, so it shows what is paid.
+        showText.text = "X" + money.ToString();
         print(money);
 
         isStop = false;

@@ -26,11 +26,15 @@ public class OutLineSync : MonoBehaviour
     /// <summary>
     /// 离开游戏的时候存储时间
     /// </summary>
-    void OnApplicationPause()
+    void OnApplicationPause(bool isPause)
     {
-        // Local device time, not the corrected clock the reward uses, so the two can differ.
-        _PlayerFactory.AddOff_LineTime(System.DateTime.Now.ToBinary());
+        // Only on leaving, not on resume. Local device time, not the corrected clock the reward
+        // uses, so the two can differ.
+        if (isPause)
+        {
+            _PlayerFactory.AddOff_LineTime(System.DateTime.Now.ToBinary());
 
-        print(_PlayerFactory.GetOff_LineTime());
+            print(_PlayerFactory.GetOff_LineTime());
+        }
     }
 }

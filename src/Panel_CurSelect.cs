@@ -104,8 +104,11 @@ public class Panel_CurSelect : MonoBehaviour {
         }
         _controlTip_Panel.InitTipPanel(() => {
             // After the purchase, the panel is switched to the same owned state that Ownership()
-            // sets up.
-            PlayerFactory.GetInstance().ReduceMoney(_data.Price);
+            // sets up. A balance that fell short since the check buys nothing.
+            if (!PlayerFactory.GetInstance().ReduceMoney(_data.Price)) {
+                _noMoney_Panel.Open();
+                return;
+            }
             GoodsFilterFactory.GetInstance().SetSuitStatus(_data.Style, SuitStatus.Unlock);
             _gold_Img.gameObject.SetActive(false);
             _money_Text.gameObject.SetActive(false);

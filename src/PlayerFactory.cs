@@ -435,9 +435,8 @@ public class PlayerFactory : CommonSingleton<PlayerFactory>,
     /// </summary>
     public void AddDiamond(int diamond)
     {
-        // Diamond changes raise an event but are not saved here; they reach disk only with the
-        // next save triggered elsewhere.
         _diamond += diamond;
+        _save(FACTORY_NAME);
         if (UpdateDiamond != null)
         {
             UpdateDiamond(_diamond);
@@ -547,6 +546,7 @@ public class PlayerFactory : CommonSingleton<PlayerFactory>,
         }
 
         _diamond -= diamond;
+        _save(FACTORY_NAME);
         if (UpdateDiamond != null)
         {
             UpdateDiamond(_diamond);

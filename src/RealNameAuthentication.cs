@@ -119,11 +119,11 @@ public class RealNameAuthentication : MonoBehaviour
 
     /// <summary>
     /// True only when every character falls in the CJK range below. Any Latin letter, digit or
-    /// space makes it false.
+    /// space makes it false, and so does an empty name.
     /// </summary>
     public bool CheckStrings(string str)
     {
-        if (str == null)
+        if (string.IsNullOrEmpty(str))
         {
             return false;
         }

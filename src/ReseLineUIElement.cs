@@ -49,6 +49,8 @@ public class ReseLineUIElement : MonoBehaviour
 
         _speedUpHanler = null;
         _completeHandler = null;
+        // The view subscribes again after each setup, so handlers of an older setup are dropped.
+        CompleteEvent = null;
 
         // A new coroutine iterator is made per setup, because a finished IEnumerator cannot be
         // restarted.

@@ -54,7 +54,6 @@ public class SellGoodsSetting : Base_View,INotify
             }
             else
             {
-                curNumber = value;
                 _add_Btn.interactable = true;
             }
             _number_Text.text = curNumber.ToString();

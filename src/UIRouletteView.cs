@@ -44,7 +44,7 @@ public class UIRouletteView : UIBase
     public void OnEnter()
     {
         transform.SetAsLastSibling();
-        Pan.transform.localRotation = new Quaternion(0,0,0,0);
+        Pan.transform.localRotation = Quaternion.identity;
        // Both arrays hold 10 entries. Effect needs exactly 10 children, each with at least one
        // child. More children overflow the arrays, and fewer leave null slots that the light
        // coroutines still visit.

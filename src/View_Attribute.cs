@@ -38,7 +38,7 @@ public void Awake()
    
     _playerFactory = CommonSingleton<PlayerFactory>.GetInstance();
     
-    // These events are subscribed in Awake and drive all the text updates.
+    // These events are subscribed in Awake, drive all the text updates and are dropped in OnDestroy.
     _playerFactory.DataLoadOver += Show;
     _playerFactory.UpdateMoney += UpdateMoney;
     _playerFactory.UpdateDiamond += UpdateDiamond;
@@ -83,6 +83,15 @@ public void Awake()
     private void UpdateHongBao(int count)
     {
         print(count);
+    }
+    private void OnDestroy()
+    {
+        _playerFactory.DataLoadOver -= Show;
+        _playerFactory.UpdateMoney -= UpdateMoney;
+        _playerFactory.UpdateDiamond -= UpdateDiamond;
+        _playerFactory.UpdateLevel -= UpdateLevel;
+        _playerFactory.UpdateYinMoney -= UpdateYinMoney;
+        _playerFactory.UpdateHongBaoCount -= UpdateHongBao;
     }
     private void OnApplicationQuit()
     {

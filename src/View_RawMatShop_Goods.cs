@@ -35,8 +35,8 @@ public class View_RawMatShop_Goods : Base_View_PanelCover
     private List<BuyGoodsUIItem> _uiItemList;
     private UnityAction _resetCurState;
     /// <summary>
-    /// Per-category lists cached for the life of this view; they are never cleared, so materials
-    /// unlocked later will not appear in a category that was already shown.
+    /// Per-category lists cached while this view is open; Open clears them, so materials
+    /// unlocked later appear the next time the shop opens.
     /// </summary>
     private Dictionary<CandyMaterialsType, List<RawMaterialsData>> _rawMatListDic;
 
@@ -79,6 +79,7 @@ public class View_RawMatShop_Goods : Base_View_PanelCover
     {
         base.Open();
 
+        _rawMatListDic.Clear();
         SetState(_sweetTag_Btn, CandyMaterialsType.Sweet);
     }
 
@@ -160,9 +161,10 @@ public class View_RawMatShop_Goods : Base_View_PanelCover
                 });
             }
 
-            // This checks the pool size, not the category size, so when the category is empty the
-            // first slot is still clicked.
-            if (_uiItemList.Count > 0)
+            // An empty category selects nothing and hides the buy panel, so no item of another
+            // category stays on sale under this tab.
+            _buyGoods_Panel.gameObject.SetActive(batchList.Count > 0);
+            if (batchList.Count > 0)
             {
                 _uiItemList[0].InvokeClick();
             }

@@ -48,8 +48,8 @@ public class View_Research_ResearchFormula : Base_View_PanelCover {
                     });
                     break;
             }
-            // Subscribed on every InitUIData call, so each reopen or completion adds another
-            // handler to the element.
+            // Subscribed on every InitUIData call; the element drops the previous handler when it
+            // is set up again.
             _reseLineUIElement.CompleteEvent += () => {
                 resePack.Data.UpdateStatus(default(System.DateTime));
             };

@@ -92,15 +92,15 @@ namespace Tests
                     "show " + Map + "/Girl_Panel/girlInfo",
                     "click " + Map + "/Girl_Panel/girl/Button[2]", "wait 0.2",
                     "show " + Map + "/Girl_Panel/girlInfo");
-                Assert.Contains("累计观看任意广告0/25次解锁", host.After("show " + Map + "/Girl_Panel/girlInfo"));
-                Assert.Contains("累计观看任意广告1/25次解锁", host.After("show " + Map + "/Girl_Panel/girlInfo", 1));
-                Assert.Contains("累计观看任意广告2/25次解锁", host.After("show " + Map + "/Girl_Panel/girlInfo", 2));
+                Assert.Contains("累计观看任意广告0/24次解锁", host.After("show " + Map + "/Girl_Panel/girlInfo"));
+                Assert.Contains("累计观看任意广告1/24次解锁", host.After("show " + Map + "/Girl_Panel/girlInfo", 1));
+                Assert.Contains("累计观看任意广告2/24次解锁", host.After("show " + Map + "/Girl_Panel/girlInfo", 2));
                 Assert.Contains(",0,0,2,0,0,0,", host.SavedTable("PlayerData"));
             }
         }
 
         [Fact]
-        public void RealNameCheckPassesAValidIdWithAChineseNameAndFailsAWrongCheckDigitOrALatinName()
+        public void RealNameCheckPassesAValidIdWithAChineseNameAndFailsAWrongCheckDigitOrALatinOrEmptyName()
         {
             string panel = Map + "/RealNameAuthentication_Panel";
             using (var host = new GameHost())
@@ -111,10 +111,13 @@ namespace Tests
                     "type " + panel + "/Ids 110101199003071234",
                     "click " + panel + "/but", "show " + panel + "/Yes_plane",
                     "type " + panel + "/Ids 110101199003071233", "type " + panel + "/Names Zhang San",
+                    "click " + panel + "/but", "show " + panel + "/Yes_plane",
+                    "type " + panel + "/Names",
                     "click " + panel + "/but", "show " + panel + "/Yes_plane");
                 Assert.Contains("yesInfo text=\"认证成功\"", host.After("show " + panel + "/Yes_plane"));
                 Assert.Contains("认证失败", host.After("show " + panel + "/Yes_plane", 1));
                 Assert.Contains("认证失败", host.After("show " + panel + "/Yes_plane", 2));
+                Assert.Contains("认证失败", host.After("show " + panel + "/Yes_plane", 3));
             }
         }
 
@@ -187,6 +190,14 @@ namespace Tests
                 string[] shown = host.After("show " + rows).Split(new[] { "\n    GenerateObj" }, System.StringSplitOptions.None);
                 Assert.Contains("已收购", shown.Single(r => r.Contains("text_Name text=\"" + name + "\"")));
                 Assert.Single(shown, r => r.Contains("已收购"));
+
+                // The player's gold equals a rival's: both keep their own row.
+                row[lines[0].Split(',').ToList().IndexOf("MoneyCount")] = board[5].Item2.ToString();
+                lines[1] = string.Join(",", row);
+                host.WriteSave("PlayerData.csv", string.Join("\n", lines));
+                host.Run("click " + Map + "/ranking_Btn", "wait 0.1", "show " + rows);
+                List<(string, int)> tied = Rows(host.After("show " + rows));
+                Assert.Equal(board.Where(r => r.Item1 != "我").Append(("我", board[5].Item2)).OrderBy(r => r), tied.OrderBy(r => r));
                 Assert.DoesNotContain("Exception", host.Log);
             }
         }

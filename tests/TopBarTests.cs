@@ -94,6 +94,12 @@ namespace Tests
                 Assert.Contains("YinMoney_Text text=\"600\"", bar);
                 Assert.DoesNotContain("ShowOff", bar);
             }
+            // Hours away with few minutes past the hour still bring the panel up.
+            using (var host = Seeded(("Off_LineTime", DateTime.Now.AddMinutes(-125).ToBinary())))
+            {
+                host.Run("show " + Bar + "/OfflineRevenue");
+                Assert.Contains("showText text=\"X208\"", host.After("show " + Bar + "/OfflineRevenue"));
+            }
         }
 
         [Fact]

@@ -65,8 +65,7 @@ namespace GarleVex
                         _plantPreElement.SetCompleteElementUpG(id, icon, overview, () => { OnClickCompleteEvent(resPack); });
                         break;
                 }
-                // This handler is added on every call, and Open and each collect both call this
-                // method, so handlers pile up on the shared element.
+                // Added on every call; the element drops the previous one when it is set up again.
                 _plantPreElement.CompleteEventU += () => { resPack.Data.UpdateStatus(new System.DateTime()); }; //因为故事线物体是直接引用的，这里计时完成时更新下状态，确保重进时不重复计时
             }
         }

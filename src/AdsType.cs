@@ -1,5 +1,5 @@
 /// <summary>
-/// Ad kinds as the int that AdsManager.ShowAD takes; every rewarded call passes 3.
+/// Ad kinds as the int that AdsManager.ShowAD takes.
 /// </summary>
 public static class AdsType
 {

@@ -67,7 +67,7 @@ public class AutoSalongirls : MonoBehaviour
                     {
                         // The sprite below changes at once, while text and colour change only
                         // after the ad closes. If no ad is ready, only the sprite changes.
-                        AdsManager.Instance.ShowAD(3, delegate
+                        AdsManager.Instance.ShowAD(AdsType.RewardedAd, delegate
                         {
                             _playerFactory.AddGirl_1_size(1);
                             girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_1_Size() + "/24次解锁";
@@ -85,7 +85,7 @@ public class AutoSalongirls : MonoBehaviour
                 case 2:
                     if (_playerFactory.GetGirl_2_Size() < 24)
                     {
-                        AdsManager.Instance.ShowAD(3, delegate
+                        AdsManager.Instance.ShowAD(AdsType.RewardedAd, delegate
                         {
                             _playerFactory.AddGirl_2_size(1);
                             girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_2_Size() + "/24次解锁";
@@ -103,7 +103,7 @@ public class AutoSalongirls : MonoBehaviour
                 case 3:
                     if (_playerFactory.GetGirl_3_Size() < 24)
                     {
-                        AdsManager.Instance.ShowAD(3, delegate
+                        AdsManager.Instance.ShowAD(AdsType.RewardedAd, delegate
                         {
                             _playerFactory.AddGirl_3_size(1);
                             girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_3_Size() + "/24次解锁";
@@ -121,7 +121,7 @@ public class AutoSalongirls : MonoBehaviour
                 case 4:
                     if (_playerFactory.GetGirl_4_Size() < 24)
                     {
-                        AdsManager.Instance.ShowAD(3, delegate
+                        AdsManager.Instance.ShowAD(AdsType.RewardedAd, delegate
                         {
                             _playerFactory.AddGirl_4_size(1);
                             girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_4_Size() + "/24次解锁";
@@ -139,7 +139,7 @@ public class AutoSalongirls : MonoBehaviour
                 case 5:
                     if (_playerFactory.GetGirl_5_Size() < 24)
                     {
-                        AdsManager.Instance.ShowAD(3, delegate ()
+                        AdsManager.Instance.ShowAD(AdsType.RewardedAd, delegate ()
                         {
                             _playerFactory.AddGirl_5_size(1);
                             girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_5_Size() + "/24次解锁";
@@ -157,7 +157,7 @@ public class AutoSalongirls : MonoBehaviour
                 case 6:
                     if (_playerFactory.GetGirl_6_Size() < 24)
                     {
-                        AdsManager.Instance.ShowAD(3, delegate ()
+                        AdsManager.Instance.ShowAD(AdsType.RewardedAd, delegate ()
                         {
                             _playerFactory.AddGirl_6_size(1);
                             girlInfo.text = "累计观看任意广告" + _playerFactory.GetGirl_6_Size() + "/24次解锁";

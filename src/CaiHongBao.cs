@@ -74,7 +74,7 @@ public class CaiHongBao : MonoBehaviour
             print("播放广告");
             // This duplicates the branch above, but it runs only after the rewarded ad closes. If
             // no ad is ready, nothing is granted.
-            AdsManager.Instance.ShowAD(3, delegate ()
+            AdsManager.Instance.ShowAD(AdsType.RewardedAd, delegate ()
             {
                 down.SetActive(true);
                 s = 0;

@@ -164,7 +164,7 @@ public class OfflineRevenueControl : MonoBehaviour
                 break;
             case 5:
                 //广告视频播放完成后操作
-                AdsManager.Instance.ShowAD(3, delegate   //AD_3奖励点击
+                AdsManager.Instance.ShowAD(AdsType.RewardedAd, delegate   //AD_3奖励点击
                 {
                     int cash1 = money * size;
                     print(cash1);

@@ -71,7 +71,7 @@ public class UIRouletteView : UIBase
     }
     public void OnDown()
     {
-        AdsManager.Instance.ShowAD(3, StartRotate);
+        AdsManager.Instance.ShowAD(AdsType.RewardedAd, StartRotate);
     }
     public void OnMf()
     {
@@ -85,7 +85,7 @@ public class UIRouletteView : UIBase
         }
         else
         {
-            AdsManager.Instance.ShowAD(3,()=> {
+            AdsManager.Instance.ShowAD(AdsType.RewardedAd,()=> {
                 StartRotate();
             });  
         }

@@ -104,7 +104,7 @@ public void Awake()
 /// </summary>
 public void AddMoneys()
 {
-    AdsManager.Instance.ShowAD(3,()=> {
+    AdsManager.Instance.ShowAD(AdsType.RewardedAd,()=> {
 
       // Example: at level 3 the reward is 1500, added both to money and to the money count.
       s= 500*_playerFactory.GetLevel();

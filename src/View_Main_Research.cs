@@ -30,7 +30,7 @@ public class View_Main_Research : Base_View_PanelCover
         {
             OpenView(ViewType.View_Research_FormulaShow);
             // The ad is shown after the formula view opens, and its callback does nothing.
-            AdsManager.Instance.ShowAD(3, () => { });
+            AdsManager.Instance.ShowAD(AdsType.RewardedAd, () => { });
         });
     }
 

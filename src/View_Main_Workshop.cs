@@ -36,12 +36,12 @@ public class View_Main_Workshop : Base_View_PanelCover
         {
             OpenView(ViewType.View_Workshop_Machine);
             // Machine and production views also show an ad with an empty callback after opening.
-            AdsManager.Instance.ShowAD(3, () => { });
+            AdsManager.Instance.ShowAD(AdsType.RewardedAd, () => { });
         });
         _inProduction_Btn.onClick.AddListener(() =>
         {
             OpenView(ViewType.View_Workshop_InProduction);
-            AdsManager.Instance.ShowAD(3, () => { });
+            AdsManager.Instance.ShowAD(AdsType.RewardedAd, () => { });
         });
         _wareHouse_Btn.onClick.AddListener(() =>
         {

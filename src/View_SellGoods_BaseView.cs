@@ -56,12 +56,12 @@ public class View_SellGoods_BaseView : Base_View
     {
         _collec_Btn.onClick.AddListener(() => {
             _collect_Panel.Open();
-            AdsManager.Instance.ShowAD(3, () => {
+            AdsManager.Instance.ShowAD(AdsType.RewardedAd, () => {
             });   // 广告
         });
         _achiev_Btn.onClick.AddListener(() => {
             _achiev_Panel.Open();
-            AdsManager.Instance.ShowAD(3, () => {
+            AdsManager.Instance.ShowAD(AdsType.RewardedAd, () => {
             }); // 广告
         });
         _rehanli_Btn.onClick.AddListener(() =>

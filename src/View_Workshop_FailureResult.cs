@@ -16,7 +16,7 @@ using GaltaZa;
              // Goes back to the production machine to try again.
              TranserView(ViewType.View_Workshop_Machine);
          });
-         AdsManager.Instance.ShowAD(3, () => {
+         AdsManager.Instance.ShowAD(AdsType.RewardedAd, () => {
          });
      }
 }

@@ -39,7 +39,7 @@ namespace Tests
         public void ASkippedAdGivesNoRewardAndTheNextInterstitialCloseStillCallsBack()
         {
             int rewards = 0, closes = 0;
-            AdsManager.Instance.ShowAD(3, () => rewards++);
+            AdsManager.Instance.ShowAD(AdsType.RewardedAd, () => rewards++);
             AdsManager.Instance.ShowIntersititialAd(4, () => closes++);
             var reward = (IRewardVideoAdListener)Listener("RewardVideoAdListener");
             reward.OnAdClose(null, new RewardInfo { IsCompletedView = false });

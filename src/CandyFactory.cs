@@ -90,9 +90,9 @@ public class CandyFactory : CommonSingleton<CandyFactory>,IDeserialize, IDataUpd
                 int sellSpeed = int.Parse(info[SELLSPEED]);
                 string overview = info[OVERVIEW];
 
-                CandyData data1 = new CandyData(name, type, sprite, price, sellSpeed, experience, overview);
+                CandyData candy = new CandyData(name, type, sprite, price, sellSpeed, experience, overview);
                 // A duplicate candy ID throws.
-                _candyDic.Add(name, data1);
+                _candyDic.Add(name, candy);
             }
         }
     }

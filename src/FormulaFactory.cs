@@ -118,8 +118,8 @@ public class FormulaFactory : CommonSingleton<FormulaFactory>, IDeserialize, IDa
                 }
 
                 string id = info.ID;
-                string name = info[CANDY];
-                var icon = AssetManager.LoadAssetFromAssetBundle<Sprite>(ASSESTBUNDLE_PATH + name);
+                string candy = info[CANDY];
+                var icon = AssetManager.LoadAssetFromAssetBundle<Sprite>(ASSESTBUNDLE_PATH + candy);
                 string magmaID = info[MAGMA_ID];
                 string fruits = info[FRUITS];
                 string nut = info[NUT];
@@ -131,8 +131,8 @@ public class FormulaFactory : CommonSingleton<FormulaFactory>, IDeserialize, IDa
                 // EmpowerTime is declared but never read.
                 int empowerPrice = int.Parse(info[EMPOWER_PRICE]);
 
-                FormulaData data1 = new FormulaData(id, icon, name, type, magmaID, fruits, nut, chemical, pdtime, researchPrice, researchTime, empowerPrice, overView);
-                _allCandyFormDic.Add(name, data1);
+                FormulaData formula = new FormulaData(id, icon, candy, type, magmaID, fruits, nut, chemical, pdtime, researchPrice, researchTime, empowerPrice, overView);
+                _allCandyFormDic.Add(candy, formula);
             }
         }
     }

@@ -118,8 +118,7 @@ public class GameManager : ModuleSingleton<GameManager>
     private void FirstGameLoadData()
     {
         Debug.Log("Is First Game!");
-        GamePlayMode curMode = GamePlayMode.FirstGame;
-        this.LoadAllTable(curMode);
+        this.LoadAllTable(GamePlayMode.FirstGame);
     }
 
     /// <summary>
@@ -128,8 +127,7 @@ public class GameManager : ModuleSingleton<GameManager>
     private void NormalGameLoadData()
     {
         Debug.Log("Is Normal Game!");
-        GamePlayMode curMode = GamePlayMode.NormalGame;
-        this.LoadAllTable(curMode);
+        this.LoadAllTable(GamePlayMode.NormalGame);
     }
 
     /// <summary>
@@ -226,8 +224,8 @@ public class GameManager : ModuleSingleton<GameManager>
     {
         if (this._factoryDic[name] is ISerializable)
         {
-            var deserializeFactory = this._factoryDic[name] as ISerializable;
-            this.Save(deserializeFactory);
+            var serializableFactory = this._factoryDic[name] as ISerializable;
+            this.Save(serializableFactory);
         }
     }
 

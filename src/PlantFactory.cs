@@ -67,8 +67,8 @@ public class PlantFactory : CommonSingleton<PlantFactory>
                 int time = int.Parse(csvObject[TIME]);
                 string explain = csvObject[EXPLAIN];
                 int lineCount = int.Parse(csvObject[LINECOUNT]);
-                PlantData foodData = new PlantData(name,result,money,icon,time,explain,lineCount);
-                _plantDic.Add(result, foodData);
+                PlantData plantData = new PlantData(name,result,money,icon,time,explain,lineCount);
+                _plantDic.Add(result, plantData);
             }
         }
     }
@@ -76,9 +76,9 @@ public class PlantFactory : CommonSingleton<PlantFactory>
     /// <summary>
     /// 获取该种植物图标U
     /// </summary>
-    public Sprite GetIconU(int name)
+    public Sprite GetIconU(int result)
     {
-        return GetPlant(name).Icon;
+        return GetPlant(result).Icon;
     }
 
     /// <summary>

@@ -208,8 +208,8 @@ public class RawMaterialsFactory : CommonSingleton<RawMaterialsFactory>, IDeseri
                 if (goodsDic.ContainsKey(item.Key))
                 {
                     string name = item.Key;
-                    int num = goodsDic[name];
-                    if(match(num))
+                    int quantity = goodsDic[name];
+                    if(match(quantity))
                     {
                         tempList.Add(item.Value);
                     }

@@ -126,7 +126,7 @@ public class SellFactory : CommonSingleton<SellFactory>, IDeserialize, IDataUpda
     /// </summary>
     public int GetEarning()
     {
-        int arn = 0;
+        int totalEarning = 0;
         foreach (SellData data in _sellList)
         {
             CandyData candyData = CandyFactory.GetInstance().GetCandyData(data.Name);
@@ -135,7 +135,7 @@ public class SellFactory : CommonSingleton<SellFactory>, IDeserialize, IDataUpda
             if (MOEUtility.Time.NowTime >= data.OverTime)
             {
                 int earning = data.Number * candyData.Price;
-                arn += earning;
+                totalEarning += earning;
                 data.Number = 0;
             }
             else
@@ -147,15 +147,15 @@ public class SellFactory : CommonSingleton<SellFactory>, IDeserialize, IDataUpda
                 data.Number = data.Number - soldNumber;
                 Debug.Log("goods number new:" + data.Number);
                 int earning = soldNumber * candyData.Price;
-                arn += earning;
+                totalEarning += earning;
                 data.StartTime = MOEUtility.Time.NowTime;
             }
         }
         // Sold-out entries are removed before saving, so they do not come back on reload.
         _sellList.RemoveAll(sell => sell.Number == 0);
         _save(FACTORY_NAME);
-        PlayerFactory.GetInstance().AddMoney(arn);
-        return arn;
+        PlayerFactory.GetInstance().AddMoney(totalEarning);
+        return totalEarning;
     }
 
     public Dictionary<string, int> GetGoodsDic()
@@ -184,9 +184,9 @@ public class SellFactory : CommonSingleton<SellFactory>, IDeserialize, IDataUpda
             string strName = item.Key;
             int number = item.Value;
             CandyData data = CandyFactory.GetInstance().GetCandyData(strName);
-            int ticks = number * data.SellSpeed;
+            int sellSeconds = number * data.SellSpeed;
             DateTime now = MOEUtility.Time.NowTime;
-            DateTime end = MOEUtility.Time.TimeAfterNow(ticks);
+            DateTime end = MOEUtility.Time.TimeAfterNow(sellSeconds);
             Debug.Log(strName + ":" + now);
             Debug.Log(strName + " end:" + end);
             SellData temp = new SellData(strName, number, now, end);

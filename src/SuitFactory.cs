@@ -106,7 +106,7 @@ public class SuitFactory : CommonSingleton<SuitFactory>, IDeserialize, IDataUpda
     /// </summary>
     public List<SuitData> GetSuitList(Dictionary<string, SuitStatus> statusDic)
     {
-        List<SuitData> tmpList = new List<SuitData>();
+        List<SuitData> lockList = new List<SuitData>();
         List<SuitData> unlockList = new List<SuitData>();
         List<SuitData> resultList = new List<SuitData>();
         SuitData currentSuit = null;
@@ -114,7 +114,7 @@ public class SuitFactory : CommonSingleton<SuitFactory>, IDeserialize, IDataUpda
         {
             if (statusDic[item.Style] == SuitStatus.Lock)//上锁
             {
-                tmpList.Add(item);
+                lockList.Add(item);
             }
             else if (statusDic[item.Style] == SuitStatus.Unlock)//解锁
             {
@@ -134,10 +134,10 @@ public class SuitFactory : CommonSingleton<SuitFactory>, IDeserialize, IDataUpda
         }
         // Subtracting prices works as a comparer while prices stay small enough that the
         // difference does not overflow int.
-        tmpList.Sort((a, b) => { return a.Price - b.Price; });
+        lockList.Sort((a, b) => { return a.Price - b.Price; });
         unlockList.Sort((a, b) => { return a.Price - b.Price; });
         resultList.AddRange(unlockList);
-        resultList.AddRange(tmpList);
+        resultList.AddRange(lockList);
         return resultList;
     }
 }

@@ -63,8 +63,8 @@ public class WarehouseFactory : CommonSingleton<WarehouseFactory>, IDeserialize,
             foreach (CSVDataObject tableObject in table)
             {
                 string name = tableObject.ID;
-                int num = int.Parse(tableObject[QUANTITY]);
-                _goodsDic.Add(name, num);
+                int quantity = int.Parse(tableObject[QUANTITY]);
+                _goodsDic.Add(name, quantity);
             }
             atrributeKeys = table.AtrributeKeys.ToArray();
         }

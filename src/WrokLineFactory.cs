@@ -80,10 +80,9 @@ public class WrokLineFactory : GaltaZa.CommonSingleton<WrokLineFactory>, GaltaZa
         }
         Debug.Log("produe save");
         GaltaZa.CSVTable tableData = new GaltaZa.CSVTable(FACTORY_NAME, atrributeKeys);
-        foreach (ProductLineData pLine in _produLineList)
+        foreach (ProductLineData line in _produLineList)
         {
             Dictionary<string, string> content = new Dictionary<string, string>();
-            ProductLineData line = pLine;
             content.Add(RESULT, line.Result);
             content.Add(QUANTITY, line.Quantity.ToString());
             content.Add(TYPE, GetProduType(line.ProduType));
@@ -150,9 +149,9 @@ public class WrokLineFactory : GaltaZa.CommonSingleton<WrokLineFactory>, GaltaZa
         }
         return "";
     }
-    private string GetWorkType(WorkLineType status)
+    private string GetWorkType(WorkLineType type)
     {
-        switch (status)
+        switch (type)
         {
             case WorkLineType.ProductLine: return WORKTYPE_PRODUCT;
             case WorkLineType.ResearchLine: return WORKTYPE_PRODUCT_RESEARCH;
@@ -260,11 +259,11 @@ public class WrokLineFactory : GaltaZa.CommonSingleton<WrokLineFactory>, GaltaZa
     {
         Debug.Log("Add a product line.");
         // The payload must be a CandyProduct; anything else throws an invalid cast.
-        CandyProduct pLine = (CandyProduct)parameter;
+        CandyProduct product = (CandyProduct)parameter;
         string id = GenerateID();
-        string result = pLine.Candy;
-        int num = pLine.Count;
-        int time = pLine.TotalTime;
+        string result = product.Candy;
+        int quantity = product.Count;
+        int time = product.TotalTime;
         DateTime overTime = GaltaZa.MOEUtility.Time.TimeAfterNow(time);
         Sprite icon;
         ProductType type;
@@ -283,7 +282,7 @@ public class WrokLineFactory : GaltaZa.CommonSingleton<WrokLineFactory>, GaltaZa
         WorkLineType worklineType = WorkLineType.ProductLine;
         WorkLineStatus workStatus = WorkLineStatus.Running;
 
-        ProductLineData pLineData = new ProductLineData(id, result, icon, num, type, time, overTime, workStatus, worklineType);
+        ProductLineData pLineData = new ProductLineData(id, result, icon, quantity, type, time, overTime, workStatus, worklineType);
         _produLineList.Add(pLineData);
         // Saved at once so a new line survives a quit before the next save.
         _save(FACTORY_NAME);
@@ -358,10 +357,10 @@ public class WrokLineFactory : GaltaZa.CommonSingleton<WrokLineFactory>, GaltaZa
             _reseFormulaLine.UpdateStatus();
             // GetFormula is called three times for one result; it must return data for every saved
             // research name.
-            int researchResult = GaltaZa.CommonSingleton<FormulaFactory>.GetInstance().GetFormula(_reseFormulaLine.Result).ResearchTime;
+            int researchTime = GaltaZa.CommonSingleton<FormulaFactory>.GetInstance().GetFormula(_reseFormulaLine.Result).ResearchTime;
             int money = GaltaZa.CommonSingleton<FormulaFactory>.GetInstance().GetFormula(_reseFormulaLine.Result).ResearchPrice;
             string overView = GaltaZa.CommonSingleton<FormulaFactory>.GetInstance().GetFormula(_reseFormulaLine.Result).Overview;
-            resePackage = new ResearchPackage(_reseFormulaLine, researchResult, overView, money);
+            resePackage = new ResearchPackage(_reseFormulaLine, researchTime, overView, money);
             return true;
         }
         //否则 获取性价比最高的糖果进行研发
@@ -384,8 +383,7 @@ public class WrokLineFactory : GaltaZa.CommonSingleton<WrokLineFactory>, GaltaZa
                 int researchTime = formula.ResearchTime;
                 string overView = formula.Overview;
                 int money = formula.ResearchPrice;
-                ResearchPackage pack = new ResearchPackage(reseData, researchTime, overView, money);
-                resePackage = pack;
+                resePackage = new ResearchPackage(reseData, researchTime, overView, money);
                 return true;
             }
         }
@@ -429,8 +427,7 @@ public class WrokLineFactory : GaltaZa.CommonSingleton<WrokLineFactory>, GaltaZa
                 int time = plant.Time;
                 string overView = plant.Explain;
                 int money = plant.Money;
-                ResearchPackage pack = new ResearchPackage(plantResData, time, overView, money);
-                resPackage = pack;
+                resPackage = new ResearchPackage(plantResData, time, overView, money);
                 return true;
             }
         }

@@ -60,9 +60,9 @@ public class BuyGoodsUIPanel : MonoBehaviour
     {
         _changeNum_Slider.value = value;
         // The value is truncated to int. Example: price 30 and slider 4 show "X4" and "120".
-        var num = (int)value;
-        _curNumber_Text.text = "X" + num;
-        _totalPrice_Text.text = (num * _price).ToString();
+        var quantity = (int)value;
+        _curNumber_Text.text = "X" + quantity;
+        _totalPrice_Text.text = (quantity * _price).ToString();
     }
 
     public int GetGoodsQuantity()

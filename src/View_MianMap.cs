@@ -52,7 +52,7 @@ public class View_MianMap : Base_View_PanelBeincluded
         // Parented to this view rather than the canvas, so the leaderboard lives and hides with
         // the main map.
         GameObject uiPrefab = Resources.Load<GameObject>("Prefabs/UI_Leaderboard");
-        GameObject go = Instantiate(uiPrefab, transform);
+        Instantiate(uiPrefab, transform);
     }
 
     protected override void Awake()

@@ -111,11 +111,11 @@ public class View_RawMatShop_Goods : Base_View_PanelCover
         _uiElemListRoot.offsetMax = Vector2.zero;
         _uiElemListRoot.offsetMin = Vector2.zero;
         {
-            foreach (var bg in _uiItemList)
+            foreach (var item in _uiItemList)
             {
                 // Every slot is reset first, so slots beyond the new category's count stay
                 // cleared.
-                bg.ResetElement();
+                item.ResetElement();
             }
 
             List<RawMaterialsData> batchList;

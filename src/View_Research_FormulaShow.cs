@@ -43,7 +43,7 @@ public class View_Research_FormulaShow : Base_View_PanelCover
     /// Created on Open and nulled on Close, so owned candies are fetched fresh for each visit;
     /// SetState needs the view to be open.
     /// </summary>
-    private Dictionary<CandyType, List<FormulaData>> _formulaList;
+    private Dictionary<CandyType, List<FormulaData>> _formulaListDic;
 
 
 
@@ -87,7 +87,7 @@ public class View_Research_FormulaShow : Base_View_PanelCover
     {
         base.Open();
 
-        _formulaList = new Dictionary<CandyType, List<FormulaData>>();
+        _formulaListDic = new Dictionary<CandyType, List<FormulaData>>();
 
         SetState(_InflatableTag_Btn, CandyType.Inflatable);
     }
@@ -99,7 +99,7 @@ public class View_Research_FormulaShow : Base_View_PanelCover
 
         CommonSingleton<ShopGoodsController>.GetInstance().ResetCurItem();
 
-        _formulaList = null;
+        _formulaListDic = null;
 
         base.Close();
     }
@@ -120,21 +120,21 @@ public class View_Research_FormulaShow : Base_View_PanelCover
         _uiElemListRoot.offsetMax = Vector2.zero;
         _uiElemListRoot.offsetMin = Vector2.zero;
         {
-            foreach (var bg in _uiItemList)
+            foreach (var item in _uiItemList)
             {
-                bg.ResetElement();
+                item.ResetElement();
             }
 
             List<FormulaData> batchList;
-            if (_formulaList.ContainsKey(type))
+            if (_formulaListDic.ContainsKey(type))
             {
-                batchList = _formulaList[type];
+                batchList = _formulaListDic[type];
             }
             else
             {
                 batchList = CommonSingleton<GoodsFilterFactory>.GetInstance().GetFormulaList(CandyStatus.Ownership,type);
 
-                _formulaList.Add(type, batchList);
+                _formulaListDic.Add(type, batchList);
 
                 if (batchList.Count > _uiItemList.Count)
                 {

@@ -121,8 +121,8 @@ public class View_SellGoods_BaseView : Base_View
     }
 
     private void InitSuit() {
-        var text = PlayerFactory.GetInstance().GetSuitStyle();
-        var data = SuitFactory.GetInstance().GetSuit(text);
+        var suitStyle = PlayerFactory.GetInstance().GetSuitStyle();
+        var data = SuitFactory.GetInstance().GetSuit(suitStyle);
         _bg_Img.sprite = data.BG;
         _panda_Img.sprite = data.Panda;
         _table_Img.sprite = data.Table;
@@ -202,8 +202,8 @@ public class View_SellGoods_BaseView : Base_View
         ani.transform.DOLocalMove(new Vector3(-65f, -98f), 1.5f, false).SetEase(Ease.Linear).OnComplete(() =>
         {
             Debug.Log("动物运动完了");
-            int bubbleImg = Random.Range(0, _bubbles.Length);
-            ani.Init(action, content, icon, _bubbles[bubbleImg]);
+            int bubbleIndex = Random.Range(0, _bubbles.Length);
+            ani.Init(action, content, icon, _bubbles[bubbleIndex]);
         });
 
     }

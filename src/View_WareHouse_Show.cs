@@ -225,12 +225,12 @@ using GaltaZa;
              item.ResetElement();
          }
      }
-     private void SetDatas(int orginIndex)
+     private void SetDatas(int pageIndex)
      {
          int len = _goodsDic[_curType].Count;
          // Page 2 with 8 per page covers indexes 16 up to 24, or up to the list length if that is
          // smaller.
-         int indexMin = orginIndex * _itemCount;
+         int indexMin = pageIndex * _itemCount;
          int indexMax = len - indexMin > _itemCount ? indexMin + _itemCount : len;
          
          for (int i = indexMin, j = 0; i < indexMax; i++, j++)

@@ -186,11 +186,11 @@ public class View_Workshop_MachineStep2 : Base_View, INotify
         // are.
         if (dataList.Count > uiList.Count)
         {
-            int num = dataList.Count - uiList.Count;
-            for (int i = 0; i < num; i++)
+            int count = dataList.Count - uiList.Count;
+            for (int i = 0; i < count; i++)
             {
-                MaterialsUIElement materialsIcon_go = Instantiate(_matElementPre,root);
-                uiList.Add(materialsIcon_go);
+                MaterialsUIElement matElement = Instantiate(_matElementPre,root);
+                uiList.Add(matElement);
             }
         }
 

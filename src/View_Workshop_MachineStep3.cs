@@ -62,7 +62,7 @@ public class View_Workshop_MachineStep3 : Base_View, INotify
     private CandyProduct candyPro;
     private FormulaData _formula;
     private MachineStatus status;
-    private bool _isTrue;
+    private bool _hasFormula;
     private int _produceTime;
     private string _candyName;
     private void Awake()
@@ -183,8 +183,8 @@ public class View_Workshop_MachineStep3 : Base_View, INotify
 
         // The recipe decides the result: a known formula gives a product, anything else gives a
         // failure.
-        _isTrue = CommonSingleton<FormulaFactory>.GetInstance().TryGetFormula(candyCombin, out _formula);
-        if (_isTrue)
+        _hasFormula = CommonSingleton<FormulaFactory>.GetInstance().TryGetFormula(candyCombin, out _formula);
+        if (_hasFormula)
         {
 
             _candyName = _formula.Candy;
@@ -233,7 +233,7 @@ public class View_Workshop_MachineStep3 : Base_View, INotify
         _rawMatsColloidNum.text = "x "+_materialChangeCount.ToString();
 
         
-        if (_isTrue)
+        if (_hasFormula)
         {
             _produceTime=_formula.ProductTime*(int) _ctrlCandyCountSlider.value;
             if (CommonSingleton<GoodsFilterFactory>.GetInstance().GetCandyStatus(_formula.Candy) == CandyStatus.Ownership)

@@ -53,9 +53,9 @@ public class AutoSalongirls : MonoBehaviour
     /// <summary>
     /// 添加少女
     /// </summary>
-    public void OnAddCount(int s, bool isStart = true)
+    public void OnAddCount(int s, bool isClick = true)
     {
-        if (isStart)
+        if (isClick)
         {
             switch (s)
             {

@@ -51,13 +51,13 @@ public class InformtionScript : MonoBehaviour
         Btn_Challenge.transform.GetChild(0).GetComponent<Text>().color=new Color(0,255,255,255);
     }
 
-    public void Set_IntegralData(string _str1, string _str2)
+    public void Set_IntegralData(string playerName, string gold)
     {
-        text_Name.text = _str1;
-        text_integral.text = _str2;
+        text_Name.text = playerName;
+        text_integral.text = gold;
         // Throws FormatException if the score text is not a number in the current culture.
-        ThisGold = float.Parse(_str2);
-        ThisName = _str1;
+        ThisGold = float.Parse(gold);
+        ThisName = playerName;
     }
 
     public void IsChallengeBtn(float _Money)

@@ -135,27 +135,27 @@ public class Leaderboard_Script : MonoBehaviour
     }
 
     /// <summary>
-    /// Reverse lookup: returns the first key whose value equals _temp exactly, after skipping
+    /// Reverse lookup: returns the first key whose value equals gold exactly, after skipping
     /// that many earlier matches, or null when none does.
     /// </summary>
-    public string Getkeys(float _temp, int skip = 0)
+    public string Getkeys(float gold, int skip = 0)
     {
-        foreach (KeyValuePair<string, float> temp in RandomName_Gold)
+        foreach (KeyValuePair<string, float> pair in RandomName_Gold)
         {
-            if (temp.Value.Equals(_temp) && skip-- == 0)
+            if (pair.Value.Equals(gold) && skip-- == 0)
             {
-                return temp.Key;
+                return pair.Key;
             }
         }
         return null;
     }
-    public string Getkeys(Sprite _temp)
+    public string Getkeys(Sprite flag)
     {
-        foreach (KeyValuePair<string, Sprite> temp in Name_National_flagNumber)
+        foreach (KeyValuePair<string, Sprite> pair in Name_National_flagNumber)
         {
-            if (temp.Value.Equals(_temp))
+            if (pair.Value.Equals(flag))
             {
-                return temp.Key;
+                return pair.Key;
             }
         }
         return null;
@@ -219,15 +219,15 @@ public class Leaderboard_Script : MonoBehaviour
                 {
                     // Random.Range with int arguments excludes the maximum, so gold falls between
                     // 10 and 9999.
-                    var Count = Random.Range(10, 10000);
+                    var gold = Random.Range(10, 10000);
                     // Rolls a new name of the same style until it is unique, so duplicate names
                     // never reach the dictionaries.
                     if (!RandomName_Gold.ContainsKey(Name))
                     {
                         Name_National_flagNumber.Add(Name, national_flag[PlayerPrefs.GetInt("National_flagCount_" + i)]);
-                        RandomName_Gold.Add(Name, Count);
+                        RandomName_Gold.Add(Name, gold);
                         PlayerPrefs.SetString(RandomNameList + i, Name);
-                        PlayerPrefs.SetInt(RandomNamrGold + i, Count);
+                        PlayerPrefs.SetInt(RandomNamrGold + i, gold);
                         PlayerPrefs.SetString("National_Name_" + i, Name);
 
                         //这里的国旗是在随机数字区域随机出来的
@@ -280,13 +280,13 @@ public class Leaderboard_Script : MonoBehaviour
         string xing = "赵郭徐许张沈王季郑王冯程韩朱秦祝丁范曹蔡白";
         string ming = "金风龙海明刚四三二一梅儒乐成月悦坤福雷程备玉羽飞罗超中忠筱若湘玥媱汐瑄羽霏影沫燕泠梓言斓璃落矞琅湛露浅采然流梦溪墨染冰绡舞野凝纱菡弈宸烨岚漠庭城途伯弘枭律哲凌沙辞汉恺斯烟暘寒离尘崖伞泽扬赫穆独绝轩";
         string name = "";
-        // The int overload excludes 4, so num is 2 or 3: one surname plus one or two given-name
+        // The int overload excludes 4, so partCount is 2 or 3: one surname plus one or two given-name
         // characters.
-        int num = Random.Range(2, 4);
+        int partCount = Random.Range(2, 4);
 
-        if (2 == num)
+        if (2 == partCount)
             name = "" + xing[Random.Range(0, xing.Length)] + ming[Random.Range(0, ming.Length)];
-        else if (3 == num)
+        else if (3 == partCount)
             name = "" + xing[Random.Range(0, xing.Length)] + ming[Random.Range(0, ming.Length)] + ming[Random.Range(0, ming.Length)];
 
         return name;
@@ -295,7 +295,7 @@ public class Leaderboard_Script : MonoBehaviour
     private string Random_Name_English()
     {
         //随机产生名字的姓  
-        string[] a = {"Smith",
+        string[] xing = {"Smith",
                 "Jones",
                 "Williams",
                 "Brown",
@@ -318,7 +318,7 @@ public class Leaderboard_Script : MonoBehaviour
                 "Churchill"
               };
         //随机产生名字的一个名  
-        string[] b = {
+        string[] ming = {
 
                 "carl",
                 "jim",
@@ -362,15 +362,15 @@ public class Leaderboard_Script : MonoBehaviour
 
         //从当前数据取随机数 姓  
         string name = "";
-        int num = Random.Range(2, 4);
-        if (2 == num)
+        int partCount = Random.Range(2, 4);
+        if (2 == partCount)
         {
-            name = "" + a[Random.Range(0, a.Length)] + b[Random.Range(0, b.Length)];
+            name = "" + xing[Random.Range(0, xing.Length)] + ming[Random.Range(0, ming.Length)];
         }
         else
-        if (3 == num)
+        if (3 == partCount)
         {
-            name = "" + a[Random.Range(0, a.Length)] + b[Random.Range(0, b.Length)] + b[Random.Range(0, b.Length)];
+            name = "" + xing[Random.Range(0, xing.Length)] + ming[Random.Range(0, ming.Length)] + ming[Random.Range(0, ming.Length)];
         }
 
         return name;
@@ -379,7 +379,7 @@ public class Leaderboard_Script : MonoBehaviour
     private string Random_Name_JaPan()
     {
         //随机产生名字的姓  
-        string[] a = {
+        string[] xing = {
 
                 "鹤田",
                 "香取",
@@ -408,7 +408,7 @@ public class Leaderboard_Script : MonoBehaviour
                 "喜多"
         };
 
-        string[] b = {
+        string[] ming = {
                 "一郎",
                 "二郎",
                 "三郎",
@@ -434,15 +434,15 @@ public class Leaderboard_Script : MonoBehaviour
 
         //从当前数据取随机数 姓  
         string name = "";
-        int num = Random.Range(2, 4);
-        if (2 == num)
+        int partCount = Random.Range(2, 4);
+        if (2 == partCount)
         {
-            name = "" + a[Random.Range(0, a.Length)] + b[Random.Range(0, b.Length)];
+            name = "" + xing[Random.Range(0, xing.Length)] + ming[Random.Range(0, ming.Length)];
         }
         else
-        if (3 == num)
+        if (3 == partCount)
         {
-            name = "" + a[Random.Range(0, a.Length)] + b[Random.Range(0, b.Length)] + b[Random.Range(0, b.Length)];
+            name = "" + xing[Random.Range(0, xing.Length)] + ming[Random.Range(0, ming.Length)] + ming[Random.Range(0, ming.Length)];
         }
 
         return name;
@@ -462,13 +462,13 @@ public class Leaderboard_Script : MonoBehaviour
     /// <summary>
     /// 生成
     /// </summary>
-    private void GenerateLeaderboard(string _str1, string _str2, Sprite sprite)
+    private void GenerateLeaderboard(string playerName, string gold, Sprite sprite)
     {
         var temp = Instantiate(GenerateObj, GeneratePos);
         var infor = temp.GetComponent<InformtionScript>();
-        infor.Set_IntegralData(_str1, _str2);
+        infor.Set_IntegralData(playerName, gold);
         infor.gameObject.SetActive(true);
-        if (_str1 != "我")
+        if (playerName != "我")
         {
             infor.Sprites.sprite = sprite;
         }
@@ -485,14 +485,12 @@ public class Leaderboard_Script : MonoBehaviour
     public void RandomSpriteIndex()
     {
         // Rolls forty flag indices and saves each one under its index in SpriteNumberList.
-        for (int i = 0; i < 40;)
+        for (int i = 0; i < 40; i++)
         {
             int NationalFlag = Random.Range(0, national_flag.Length);
             SpriteNumberList.Add(NationalFlag);
             PlayerPrefs.SetInt("National_flagCount_" + (SpriteNumberList.Count - 1), NationalFlag);
             PlayerPrefs.Save();
-
-            i++;
         }
 
     }

@@ -158,17 +158,17 @@ public class OfflineRevenueControl : MonoBehaviour
         {
             case 2:
                 //打印一次钱再关闭
-                int m1 = money * size;
-                print(m1);
-                _playerFactory.AddYinMoney(m1);
+                int reward = money * size;
+                print(reward);
+                _playerFactory.AddYinMoney(reward);
                 break;
             case 5:
                 //广告视频播放完成后操作
                 AdsManager.Instance.ShowAD(AdsType.RewardedAd, delegate   //AD_3奖励点击
                 {
-                    int cash1 = money * size;
-                    print(cash1);
-                    _playerFactory.AddYinMoney(cash1);
+                    int adReward = money * size;
+                    print(adReward);
+                    _playerFactory.AddYinMoney(adReward);
                 });
 
                 break;

@@ -128,10 +128,10 @@ public class UIRouletteView : UIBase
     {
         // Resetting first makes the final angle depend only on this spin.
         Pan.transform.rotation = Quaternion.identity;
-        int sc = UnityEngine.Random.Range(10,15);
-        // The step shrinks by angle/249 each frame for 249 frames, so the total is about 360*sc +
-        // engle. For sc=10 and engle=90, the first step is (3600+90)*2/250 = 29.52 degrees.
-        float angle = (360 * sc + engle) * 2 / 250f;
+        int turns = UnityEngine.Random.Range(10,15);
+        // The step shrinks by angle/249 each frame for 249 frames, so the total is about 360*turns +
+        // engle. For turns=10 and engle=90, the first step is (3600+90)*2/250 = 29.52 degrees.
+        float angle = (360 * turns + engle) * 2 / 250f;
         float flame = angle / 249f;
         while (true)
         {

@@ -44,7 +44,7 @@ public class UpgradeControl : MonoBehaviour
             case "利润":
                 {
                     // Price is 10 × level². Level 4 costs 160.
-                    Size = (int)((_playerFactory.GetProfit() * _playerFactory.GetProfit() * 10));
+                    Size = (int)(_playerFactory.GetProfit() * _playerFactory.GetProfit() * 10);
                     text.text = Size.ToString();
                     level.text = _playerFactory.GetProfit().ToString();
                 }
@@ -99,7 +99,7 @@ public class UpgradeControl : MonoBehaviour
         {
             case "利润":
                 {
-                    Size = (int)((_playerFactory.GetProfit() * _playerFactory.GetProfit() * 10));
+                    Size = (int)(_playerFactory.GetProfit() * _playerFactory.GetProfit() * 10);
                     text.text = Size.ToString();
                     break;
                 }

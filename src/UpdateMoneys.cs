@@ -34,7 +34,7 @@ public class UpdateMoneys : MonoBehaviour
         itex.text = "lv." + _playerFactory.GetProfit();
         Speed += Time.deltaTime;
         // At profit 5, the bar fills 5 / 500 per second, so it takes 100 seconds.
-        ima.fillAmount = ((float)Speed / max) * _playerFactory.GetProfit();
+        ima.fillAmount = (Speed / max) * _playerFactory.GetProfit();
         // Near-full triggers every animator in go and restarts the timer. The 0.99 threshold fires
         // before the bar reaches exactly 1.
         if (ima.fillAmount >= 0.99f)

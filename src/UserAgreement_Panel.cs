@@ -50,7 +50,7 @@ public class UserAgreement_Panel : MonoBehaviour
             Init(tf.GetChild(i));
         }
     }
-    private void IsActive(GameObject obj, bool onOff)
+    private void SetActive(GameObject obj, bool onOff)
     {
         obj.SetActive(onOff);
     }

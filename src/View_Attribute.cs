@@ -109,8 +109,8 @@ public void AddMoneys()
       // Example: at level 3 the reward is 1500, added both to money and to the money count.
       s= 500*_playerFactory.GetLevel();
 
-        GameObject ss= GameObject.Instantiate(ani, down.transform) as GameObject;
-        ss.GetComponent<Animator>().SetBool("isPath", true);
+        GameObject coin= GameObject.Instantiate(ani, down.transform);
+        coin.GetComponent<Animator>().SetBool("isPath", true);
         _playerFactory.AddMoney(s);
         _playerFactory.AddMoneyCount(s);
 

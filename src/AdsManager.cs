@@ -433,17 +433,17 @@ public class AdsManager
             int z = 4;
             int j = 4;
 
-            int count1 = 0;
+            int rewardCount = 0;
             // This counts consecutive header cells that match the pattern of the first cell in the
             // group. For example, headers "R","R1","R2","I" give count 3 when column 4 is "R".
             // There is no bounds check, so the header must go on past this group.
             while (Regex.IsMatch(lis[0][z], lis[0][j]))
             {
-                count1++;//计数匹配次数
+                rewardCount++;//计数匹配次数
                 z++;
             }
             //数组容量
-            var RewardVideoAdId = new string[count1];
+            var RewardVideoAdId = new string[rewardCount];
             for (int index = 0; index < RewardVideoAdId.Length; index++)
             {
                 RewardVideoAdId[index] = lis[i][j + index];
@@ -453,13 +453,13 @@ public class AdsManager
             //IntersititialAdId
             j = 4 + ad.RewardVideoAdId.Count;
             z = 4 + ad.RewardVideoAdId.Count;
-            int count2 = 0;
+            int intersititialCount = 0;
             while (Regex.IsMatch(lis[0][z], lis[0][j]))
             {
-                count2++;//计数匹配次数
+                intersititialCount++;//计数匹配次数
                 z++;
             }
-            var IntersititialAdId = new string[count2];
+            var IntersititialAdId = new string[intersititialCount];
             for (int index = 0; index < IntersititialAdId.Length; index++)
             {
                 IntersititialAdId[index] = lis[i][j + index];
@@ -468,14 +468,14 @@ public class AdsManager
             //NativeAdId
             j = 4 + ad.RewardVideoAdId.Count + ad.IntersititialAdId.Count;
             z = 4 + ad.RewardVideoAdId.Count + ad.IntersititialAdId.Count;
-            int count3 = 0;
+            int nativeCount = 0;
             // Native IDs run to the end of the row, so the loop is bounded by the header length.
             while (z < lis[0].Length && Regex.IsMatch(lis[0][z], lis[0][j]))
             {
-                count3++;//计数匹配次数
+                nativeCount++;//计数匹配次数
                 z++;
             }
-            var NativeAdId = new string[count3];
+            var NativeAdId = new string[nativeCount];
             for (int index = 0; index < NativeAdId.Length; index++)
             {
                 NativeAdId[index] = lis[i][j + index];

@@ -37,7 +37,7 @@ namespace Wind.Advertisements
             // A fresh proxy is made on every load and replaces the previous one on the Java side.
             // It reads adInteractionListener when a callback fires, so the listener may be set
             // before or after loading.
-            var adInteractionListener = new InterstitialAdInteractionListener(this);
+            var listenerProxy = new InterstitialAdInteractionListener(this);
             var optionsJson = JsonUtility.ToJson(request.options);
             Debug.Log("req.options.toJson = " + optionsJson);
 
@@ -55,7 +55,7 @@ namespace Wind.Advertisements
                     currentActivity, loadRequest);
             }
 
-            interstitialVideoAd.Call("setWindInterstitialAdListener", new object[] { adInteractionListener });
+            interstitialVideoAd.Call("setWindInterstitialAdListener", new object[] { listenerProxy });
             // The returned bool is discarded. The load outcome reaches callers only through the
             // listener callbacks.
             interstitialVideoAd.Call<bool>("loadAd",bidToken);

@@ -36,7 +36,7 @@ namespace Wind.Advertisements
             // A fresh proxy is made on every load and replaces the previous one on the Java side.
             // It reads adInteractionListener when a callback fires, so the listener may be set
             // before or after loading.
-            var adInteractionListener = new RewardAdInteractionListener(this);
+            var listenerProxy = new RewardAdInteractionListener(this);
             var optionsJson = JsonUtility.ToJson(request.options);
             Debug.Log("req.options.toJson = " + optionsJson);
 
@@ -53,7 +53,7 @@ namespace Wind.Advertisements
                 windRewardedVideoAd = new AndroidJavaObject("com.sigmob.windad.bidding.WindBiddingRewardedAd",currentActivity, loadRequest);
             }
 
-            windRewardedVideoAd.Call("setWindRewardedVideoAdListener", new object[] { adInteractionListener });
+            windRewardedVideoAd.Call("setWindRewardedVideoAdListener", new object[] { listenerProxy });
      
             // The returned bool is discarded. The load outcome reaches callers only through the
             // listener callbacks.

@@ -124,26 +124,26 @@ namespace Tests
         [Fact]
         public void AgreementOpensOverEverythingShowsOnePageAtATimeAndEachCloseButtonClosesIt()
         {
-            const string a = "Canvas/UserAgreement_Panel";
+            const string agreement = "Canvas/UserAgreement_Panel";
             using (var host = new GameHost())
             {
                 host.Run("click " + Map + "/Privacy_policyBtn", "wait 0.1", "show",
-                    "click " + a + "/Btn2", "show " + a + "/Content",
-                    "click " + a + "/Btn3", "show " + a + "/Content",
-                    "click " + a + "/Btn1", "show " + a + "/Content",
-                    "click " + a + "/YBtn", "show " + a,
-                    "click " + Map + "/yszcBtn", "wait 0.1", "click " + a + "[1]/NBtn", "show " + a + "[1]",
-                    "click " + Map + "/yszcBtn", "wait 0.1", "click " + a + "[2]/Back", "show " + a + "[2]",
-                    "click " + Map + "/yszcBtn", "wait 0.1", "click " + a + "[3]/ShowImg", "show " + a + "[3]");
+                    "click " + agreement + "/Btn2", "show " + agreement + "/Content",
+                    "click " + agreement + "/Btn3", "show " + agreement + "/Content",
+                    "click " + agreement + "/Btn1", "show " + agreement + "/Content",
+                    "click " + agreement + "/YBtn", "show " + agreement,
+                    "click " + Map + "/yszcBtn", "wait 0.1", "click " + agreement + "[1]/NBtn", "show " + agreement + "[1]",
+                    "click " + Map + "/yszcBtn", "wait 0.1", "click " + agreement + "[2]/Back", "show " + agreement + "[2]",
+                    "click " + Map + "/yszcBtn", "wait 0.1", "click " + agreement + "[3]/ShowImg", "show " + agreement + "[3]");
                 string[] top = host.After("show").Split('\n').Where(l => Regex.IsMatch(l, "^  \\S")).ToArray();
                 Assert.StartsWith("  UserAgreement_Panel", top.Last());
-                Assert.Equal(new[] { "Text2" }, Pages(host.After("show " + a + "/Content")));
-                Assert.Equal(new[] { "Text3" }, Pages(host.After("show " + a + "/Content", 1)));
-                Assert.Equal(new[] { "Text1" }, Pages(host.After("show " + a + "/Content", 2)));
-                Assert.Contains("is not active", host.After("show " + a));
-                Assert.Contains("is not active", host.After("show " + a + "[1]"));
-                Assert.Contains("is not active", host.After("show " + a + "[2]"));
-                Assert.Contains("is not active", host.After("show " + a + "[3]"));
+                Assert.Equal(new[] { "Text2" }, Pages(host.After("show " + agreement + "/Content")));
+                Assert.Equal(new[] { "Text3" }, Pages(host.After("show " + agreement + "/Content", 1)));
+                Assert.Equal(new[] { "Text1" }, Pages(host.After("show " + agreement + "/Content", 2)));
+                Assert.Contains("is not active", host.After("show " + agreement));
+                Assert.Contains("is not active", host.After("show " + agreement + "[1]"));
+                Assert.Contains("is not active", host.After("show " + agreement + "[2]"));
+                Assert.Contains("is not active", host.After("show " + agreement + "[3]"));
             }
         }
 

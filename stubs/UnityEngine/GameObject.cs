@@ -52,7 +52,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-        /// <summary>An object with no such component gets a blank one, as a scene would have held it (DESIGN: rule 3).</summary>
+        /// <summary>An object with no such component gets a blank one, as a scene would have held it.</summary>
         public Component GetComponent(Type type)
         {
             foreach (Component c in _components)

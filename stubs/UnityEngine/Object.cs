@@ -44,7 +44,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            T copy = Instantiate(original, (Transform)null);
+            T copy = Instantiate(original, null);
             Transform t = copy is Component c ? c.transform : ((GameObject)(object)copy).transform;
             t.position = position;
             t.rotation = rotation;
@@ -141,7 +141,7 @@ namespace UnityEngine
             foreach (Transform child in go.transform._children.ToArray()) FillTree(child.gameObject);
         }
 
-        /// <summary>Gives each blank serialized field what a scene would have held (DESIGN: rule 1).</summary>
+        /// <summary>Gives each blank serialized field what a scene would have held.</summary>
         public static void Fill(Component component)
         {
             if (_depth > 6) return;

@@ -37,7 +37,7 @@ namespace UnityEngine
 
         public int childCount { get { return _children.Count; } }
 
-        /// <summary>Past the last child, blank children are added up to i, as a scene would have held them (DESIGN: rule 2).</summary>
+        /// <summary>Past the last child, blank children are added up to index, as a scene would have held them.</summary>
         public Transform GetChild(int index)
         {
             while (_children.Count <= index) new GameObject("GameObject", this);

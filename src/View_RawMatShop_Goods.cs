@@ -139,8 +139,8 @@ public class View_RawMatShop_Goods : Base_View_PanelCover
                 if (batchList.Count > _uiItemList.Count)
                 {
 
-                    int num = batchList.Count - _uiItemList.Count;
-                    for (int i = 0; i < num; i++)
+                    int count = batchList.Count - _uiItemList.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         var elem = Instantiate(_uiItemPre, _uiElemListRoot);
                         _uiItemList.Add(elem);
@@ -175,9 +175,9 @@ public class View_RawMatShop_Goods : Base_View_PanelCover
     {
         _buyGoods_Panel.InitPanel(data.Name, data.Icon, data.SellPrice, delegate
         {
-            int num = _buyGoods_Panel.GetGoodsQuantity();
+            int quantity = _buyGoods_Panel.GetGoodsQuantity();
 
-            BuyGoods(data.Name, num, data.SellPrice);
+            BuyGoods(data.Name, quantity, data.SellPrice);
             // Re-initialising the panel with the same item refreshes it after a purchase.
             OnGoodsClick(data);
         });

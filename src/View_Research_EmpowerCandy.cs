@@ -40,8 +40,8 @@ public class View_Research_EmpowerCandy : Base_View_PanelCover
         var batchList = CommonSingleton<FormulaFactory>.GetInstance().GetFormulas(CandyStatus.Known);
         if (batchList.Count > _uiElemList.Count)
         {
-            int num = batchList.Count - _uiElemList.Count;
-            for (int i = 0; i < num; i++)
+            int count = batchList.Count - _uiElemList.Count;
+            for (int i = 0; i < count; i++)
             {
                 var uiElem = Instantiate(_empowerPre, _uiElemlist_Root);
                 _uiElemList.Add(uiElem);

@@ -138,8 +138,8 @@ public class View_Research_FormulaShow : Base_View_PanelCover
 
                 if (batchList.Count > _uiItemList.Count)
                 {
-                    int num = batchList.Count - _uiItemList.Count;
-                    for (int i = 0; i < num; i++)
+                    int count = batchList.Count - _uiItemList.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         var elem = Instantiate(_goodsItemPre, _uiElemListRoot);
                         _uiItemList.Add(elem);
